@@ -1,0 +1,92 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace VelvoTix
+{
+    class Animation
+    {
+        Texture2D tex; //SpriteSheet
+        int cols; //Anzahl Spalten
+        int rows; //Anzahl Zeilen
+        int actCol; //Akt Positionswerte
+        int actRow; //Akt Positionswerte
+        int imgHeight; //Höhe des Bilds
+        int imgWidth; //Breite des Bilds
+        float SwitchTime; //Wechsel des Sprites in Sekunde
+        Rectangle rec;
+        float elaspedTime;
+        bool IsLoop;
+
+        public Animation(int height, int width, Texture2D t, float timeInSec, Boolean loop)
+        {
+            imgHeight = height;
+            imgWidth = width;
+            tex = t;
+            SwitchTime = timeInSec;
+            rec = new Rectangle(0, 0, imgWidth, imgHeight);//Ausgangsposition
+            // The division by frame height counts vertical frames, and the one by width counts
+            // horizontal ones. The naming is swapped: cols counts rows of the sheet. A texture
+            // smaller than one frame yields 0.
+            cols = tex.Height / imgHeight; //Anzahl der Spalten berechnen
+            rows = tex.Width / imgWidth;
+            rec.Height = imgHeight;//Aktuelle Vektorwerte
+            rec.Width = imgWidth;
+            elaspedTime = (float)0.0; //Achtung!!!Game ist im 60HZ Modus, heißt 60 mal in der Sekunde
+            IsLoop = loop;
+        }
+        public Animation()
+        {
+        }
+        public void SetValues(int height, int width, Texture2D t, float timeInSec, Boolean loop)
+        {
+            imgHeight = height;
+            imgWidth = width;
+            tex = t;
+            SwitchTime = timeInSec;
+            rec = new Rectangle(0, 0, imgWidth, imgHeight);//Ausgangsposition
+            cols = tex.Height / imgHeight; //Anzahl der Spalten berechnen
+            rows = tex.Width / imgWidth;
+            rec.Height = imgHeight;//Aktuelle Vektorwerte
+            rec.Width = imgWidth;
+            elaspedTime = (float)0.0; //Achtung!!!Game ist im 60HZ Modus, heißt 60 mal in der Sekunde
+            IsLoop = loop;
+        }
+
+        /// <summary>
+        /// A SwitchTime of 0 freezes the first frame. Otherwise the frame advances at most once per
+        /// call after SwitchTime seconds, moving along the row and then down to the next line.
+        /// </summary>
+        public Rectangle GetAnimation(GameTime gt)
+        {
+            if (SwitchTime != 0)
+            {
+                elaspedTime += (float)gt.ElapsedGameTime.TotalSeconds;
+                if (elaspedTime >= SwitchTime)
+                {
+                    if (actRow < this.rows - 1)
+                    {
+                        actRow++; 
+                    }
+                    else if (actRow == this.rows -1 && actCol < cols -1)
+                    {
+                        actRow = 0;
+                        actCol++;
+                    }
+                    //bei loop = false, letzer Sprite, bleibt stehen
+                    if (rows -1 == actRow && cols - 1 == actCol && IsLoop)
+                    {
+                        actRow = 0;
+                        actCol = 0;
+                    }
+                    // actRow picks the X offset and actCol the Y offset, matching the swapped
+                    // rows/cols counts.
+                    rec.X = actRow * imgWidth;
+                    rec.Y = actCol * imgHeight;
+                    elaspedTime = 0f;
+                }
+            }
+            return rec;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace VelvoTix
+{
+    public class Map
+    {
+        public Rectangle MapSize;
+        public String name;
+        public float xl;
+        public float xr;
+        public float yu;
+        public float yo;
+
+        public Map()
+        {
+        }
+
+        /// <summary>
+        /// Height takes xr and Width takes yu, so the rectangle spans from the origin to those
+        /// edges, with the axes crossed.
+        /// </summary>
+        public void CreateRectangle()
+        {
+            MapSize = new Rectangle();
+            MapSize.X = 0;          
+            MapSize.Y = 0;          
+            MapSize.Height = (int)xr;    
+            MapSize.Width = (int)yu; 
+        }
+    }
+}
