@@ -83,7 +83,7 @@ namespace VelvoTix
                     tex_nuEarth = Game.Content.Load<Texture2D>("Textures/Planets/Nu Earth_S");
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         // Solo planets use lower values in the eighth argument than the
@@ -164,7 +164,7 @@ namespace VelvoTix
                     tex_pyrobora3S = Game.Content.Load<Texture2D>("Textures/Planets/Pyrobora3_S");
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Planet(new Vector2(1925, 2025), tex_nuEarth.Width, tex_nuEarth.Height, tex_nuEarth, tex_orbit, 95, Color.White, 400, map, 20, GameObjectCounter++));
@@ -202,7 +202,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1591, 2891), tex_iceplanetS.Width, tex_iceplanetS.Height, tex_iceplanetS, tex_orbit, 90, Color.White, 800, map, 5, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1058, 2358), tex_pyrobora3S.Width, tex_pyrobora3S.Height, tex_pyrobora3S, tex_orbit, 90, Color.White, 800, map, 5, GameObjectCounter++));
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         // On this map the alien ships use the green texture and pass true, while
@@ -259,7 +259,7 @@ namespace VelvoTix
 
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Planet(new Vector2(1500, 1500), tex_gasgigantXL.Width, tex_gasgigantXL.Height, tex_gasgigantXL, tex_orbit, 120, Color.White, 800, map, 30, GameObjectCounter++));
@@ -292,7 +292,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1500, 3400), tex_deadworldS.Width, tex_deadworldS.Height, tex_deadworldS, tex_orbit, 100, Color.White, 2000, map, 10, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(2900, 1300), tex_coldworldS.Width, tex_coldworldS.Height, tex_coldworldS, tex_orbit, 100, Color.White, 2000, map, 10, GameObjectCounter++));
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Alienship(new Vector2(600, 2000), new Vector2(1, 0), gs.tex_alien.Height, gs.tex_alien.Width, gs.tex_alien, Color.White, map, GameObjectCounter++, false));
@@ -350,7 +350,7 @@ namespace VelvoTix
                     tex_iceplanetM = Game.Content.Load<Texture2D>("Textures/Planets/IcePlanet_M");
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
 
@@ -384,7 +384,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(2700, 2100), tex_deadworldS.Width, tex_deadworldS.Height, tex_deadworldS, tex_orbit, 100, Color.White, 2000, map, 10, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(2300, 1100), tex_iceplanetM.Width, tex_iceplanetM.Height, tex_iceplanetM, tex_orbit, 100, Color.White, 2000, map, 20, GameObjectCounter++));
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Alienship(new Vector2(500, 1700), new Vector2(1, 0), gs.tex_alien.Height, gs.tex_alien.Width, gs.tex_alien_green, Color.White, map, GameObjectCounter++, true));
@@ -437,7 +437,7 @@ namespace VelvoTix
 
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         // In solo mode on this map, three planets take DestroyFinish in place of a
@@ -466,7 +466,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1900, 1800), tex_deadworldM.Width, tex_deadworldM.Height, tex_deadworldM, tex_orbit, 90, Color.White, 800, map, 35, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(3200, 3300), tex_coldworld2S.Width, tex_coldworld2S.Height, tex_coldworld2S, tex_orbit, 90, Color.White, 1600, map, 15, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1000, 600), tex_iceplanetS.Width, tex_iceplanetS.Height, tex_iceplanetS, tex_orbit, 90, Color.White, 2000, map, 15, GameObjectCounter++));
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Alienship(new Vector2(700, 1900), new Vector2(1, 0), gs.tex_alien.Height, gs.tex_alien.Width, gs.tex_alien_green, Color.White, map, GameObjectCounter++, true));
@@ -523,7 +523,7 @@ namespace VelvoTix
 
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Planet(new Vector2(2200, 1600), tex_drye2M.Width, tex_drye2M.Height, tex_drye2M, tex_orbit, 150, Color.White, 400, map, 20, GameObjectCounter++));
@@ -555,7 +555,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(2400, 2800), tex_deadworld2S.Width, tex_deadworld2S.Height, tex_deadworld2S, tex_orbit, 110, Color.White, 2000, map, 10, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1800, 1000), tex_waterless2S.Width, tex_waterless2S.Height, tex_waterless2S, tex_orbit, 120, Color.White, 2000, map, 10, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1700, 3000), tex_harmless.Width, tex_harmless.Height, tex_harmless, tex_orbit, 100, Color.White, 2000, map, 20, GameObjectCounter++));
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Alienship(new Vector2(900, 1800), new Vector2(1, 0), gs.tex_alien.Height, gs.tex_alien.Width, gs.tex_alien, Color.White, map, GameObjectCounter++, false));
@@ -606,7 +606,7 @@ namespace VelvoTix
 
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Planet(new Vector2(1500, 1200), tex_highwindsXXL.Width, tex_highwindsXXL.Height, tex_highwindsXXL, tex_orbit, 130, Color.White, 1000, map, 40, GameObjectCounter++));
@@ -635,7 +635,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1600, 500), tex_coldworldS.Width, tex_coldworldS.Height, tex_coldworldS, tex_orbit, 130, Color.White, 1600, map, 5, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(3200, 1500), tex_aridM.Width, tex_aridM.Height, tex_aridM, tex_orbit, 100, Color.White, 2000, map, 15, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(1500, 3300), tex_waterlessS.Width, tex_waterlessS.Height, tex_waterlessS, tex_orbit, 100, Color.White, 2000, map, 5, GameObjectCounter++));
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Alienship(new Vector2(1100, 1800), new Vector2(1, 0), gs.tex_alien.Height, gs.tex_alien.Width, gs.tex_alien, Color.White, map, GameObjectCounter++, false));
@@ -685,7 +685,7 @@ namespace VelvoTix
 
                     #endregion
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Planet(new Vector2(1300, 800), tex_highwinds2L.Width, tex_highwinds2L.Height, tex_highwinds2L, tex_orbit, 120, Color.White, 500, map, 15, GameObjectCounter++));
@@ -709,7 +709,7 @@ namespace VelvoTix
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(700, 2000), tex_gasgigantXXL.Width, tex_gasgigantXXL.Height, tex_gasgigantXXL, tex_orbit, 130, Color.White, 1000, map, 40, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(2200, 1500), tex_gasgigantXL.Width, tex_gasgigantXL.Height, tex_gasgigantXL, tex_orbit, 110, Color.White, 800, map, 30, GameObjectCounter++));
                     gs.MiniMapPlanetPos.Add(new Planet(new Vector2(3000, 700), tex_gasgigantL.Width, tex_gasgigantL.Height, tex_gasgigantL, tex_orbit, 130, Color.White, 1600, map, 15, GameObjectCounter++));
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         objects.AddObject(new Alienship(new Vector2(750, 1900), new Vector2(1, 0), gs.tex_alien.Height, gs.tex_alien.Width, gs.tex_alien, Color.White, map, GameObjectCounter++, false));
@@ -733,7 +733,7 @@ namespace VelvoTix
 
                     #region //Spieler-Objekt und Rakete generieren und an dessen Stelle positionieren, Weapon generieren
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
 
                         player = new Player(new Vector2(0, 0), gs.tex_rocket, tex_ConqWeaponP1, gs.tex_rocket.Width, gs.tex_rocket.Height, Color.White, GameObjectCounter++);
@@ -840,7 +840,7 @@ namespace VelvoTix
                     player.rotation = 0f;
                     SetStartPosition(gs.startPointPlayer, player);
 
-                    if (gs.GameMode == GameType.Solo)
+                    if (gs.GameMode == GameType.SinglePlayerCampaign)
                     {
                         // The weapons are rebuilt each round, bound to the reused player's
                         // existing ID.

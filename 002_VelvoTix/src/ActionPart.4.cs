@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using WindowsGameLibrary1;
 using RenbeRen;
 using System.Xml.Serialization;
 
@@ -485,7 +484,7 @@ namespace VelvoTix
 
             // In classic mode the two NPC competitors trace their beams the same way, and a
             // competitor's trace is cleared as soon as it stops conquering.
-            if (gs.GameMode == GameStart.Mode.classic)
+            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
             {
                 if (compet1.planetConquering)
                 {
@@ -533,7 +532,7 @@ namespace VelvoTix
             // highSens turns with the stick's X axis, lowSens with its Y axis; in both, larger
             // deflection gives a larger step: over 0.8 gives 15, over 0.6 gives 12, over 0.4 gives
             // 9, over 0.2 gives 6, and any other nonzero value gives 3.
-            if (gs.controlSchemeRotate == GameStart.ControlSchemeRotate.highSens)
+            if (gs.controlSchemeRotate == GameStart.ControlSchemeRotation.horizontal)
             {
                 if (GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.X > 0.8f)
                     player.rotation = mo.RotateMe(true, 15, player.rotation);

@@ -67,7 +67,7 @@ namespace VelvoTix
                 {
                     // In single player an open Guide overlay forces a pause. IsPaused then stops
                     // the timer and every game object for as long as the overlay is shown.
-                    if (Guide.IsVisible == true && gs.GameMode == GameStart.GameType.SinglePlayer)
+                    if (Guide.IsVisible == true && gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {// wenn das Pausenmenü auf ist wird simuliert das das input von Pc genommen wird
                         pause = true;
                     }
@@ -94,7 +94,7 @@ namespace VelvoTix
                         // the next phase reads the reset ship.
                         gs.playe = player;
 
-                        if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                        if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                         {
                             // In multiplayer the second ship is always forced past the 160
                             // threshold and respawned, whether or not it was exploding, so both
@@ -107,7 +107,7 @@ namespace VelvoTix
 
                         // In single player both competitors are reset and stored in the settings
                         // object for the next phase.
-                        if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {
                             compet1.resetCompet();
                             gs.comp1 = compet1;
@@ -162,13 +162,13 @@ namespace VelvoTix
                         {
                             mapPosition = MiniMapPosWrap(player.position);
 
-                            if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                             {
                                 mapPositionTest2 = MiniMapPosWrap(compet2.position);
                                 mapPositionTest = MiniMapPosWrap(compet1.position);
                             }
 
-                            else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                            else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                             {
                                 mapPositionTest = MiniMapPosWrap(player2.position);
                             }
@@ -200,7 +200,7 @@ namespace VelvoTix
                         // In multiplayer a kill arrives as a message (gotMe) and is not found by
                         // local collision. The local ship is then killed here, and the flag is
                         // cleared so the kill is applied only once.
-                        if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                        if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                         {//routine für multiplayer //wenn das andere schiff auf einem selbst schießt und "getötet" wird
                             //muss eine "killed" nachricht senden ohne selbst zu sterben
                             if (gotMe == true && player.alive == true)
@@ -333,7 +333,7 @@ namespace VelvoTix
                                     player.fund += spr.value;
                                 }
 
-                                if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                                if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                                 {
                                     if (spr.KillerID == compet1.GameObjectsID)
                                     {
@@ -369,7 +369,7 @@ namespace VelvoTix
                             }
                         }
 
-                        if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                        if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                         {
                             // gotYa stays set for up to 0.5 s after the remote ship dies, so the
                             // kill message is repeated over several frames. The timer resets as
@@ -423,7 +423,7 @@ namespace VelvoTix
                                             // the planning phase reads it.
                                             planet.countSatelllite--;
 
-                                            if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                                            if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                                             {
                                                 /* für sync des satelitten, planeten mit satelliten welche vom anderen spieler gedropt wird im own view auch*/
                                                 lastKilledSatPlanet = planet.position;
@@ -475,7 +475,7 @@ namespace VelvoTix
                             PlayerIsNotAlive();
                         }
 
-                        if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                        if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                         {
                             if (player2.getHit == true)
                             {
@@ -489,7 +489,7 @@ namespace VelvoTix
                             }
                         }
 
-                        else if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                        else if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {
                             // A competitor gets a new start point chosen before it is reset and
                             // placed. CompetitorIsNotAlive only acts once its counter has reached
@@ -513,13 +513,13 @@ namespace VelvoTix
                         // as the visible range in each direction.
                         IsDrawableInsp.CheckIfDrawable(player, this.GraphicsDevice.Viewport.Width / 2, this.GraphicsDevice.Viewport.Height / 2, ref objects);
 
-                        if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {
                             IsDrawableInsp.CheckIfDrawableOtherConqWeapons(player, this.GraphicsDevice.Viewport.Width / 2, this.GraphicsDevice.Viewport.Height / 2, ref objConqWeaponNPC1);
                             IsDrawableInsp.CheckIfDrawableOtherConqWeapons(player, this.GraphicsDevice.Viewport.Width / 2, this.GraphicsDevice.Viewport.Height / 2, ref objConqWeaponNPC2);
                         }
 
-                        else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                        else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                         {
                             IsDrawableInsp.CheckIfDrawableOtherConqWeapons(player, this.GraphicsDevice.Viewport.Width / 2, this.GraphicsDevice.Viewport.Height / 2, ref objConqWeaponP2);
                         }
@@ -559,7 +559,7 @@ namespace VelvoTix
 
                         #region Logik für NPC
 
-                        if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {                       
                             if (objConqWeaponNPC1.GetTrace().Count > 50)
                             {
@@ -608,7 +608,7 @@ namespace VelvoTix
                         }
 
                         #region Singleplayer
-                        if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {
                             if (player.shield == true)
                             {
@@ -625,7 +625,7 @@ namespace VelvoTix
                             #region Multiplayer
                         }
 
-                        else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                        else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                         {
                             // Online, the host always flies the first ship texture set and the
                             // joining side the second. The remote ship gets the opposite set, so
@@ -692,7 +692,7 @@ namespace VelvoTix
                         {
                             MovePlayer();
                         }
-                        if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {
                             GenerateAsteroids(gameTime);
                         }
@@ -731,7 +731,7 @@ namespace VelvoTix
                     // below.
                     elapsedEndRound += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-                    if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         if (elapsedEndRound > 30)
                         {
@@ -747,7 +747,7 @@ namespace VelvoTix
                 }
 
                 //online game
-                if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                 {
 
                     // The session is thrown away once fewer than two gamers remain. The null check
@@ -818,7 +818,7 @@ namespace VelvoTix
                 completeRateP1 = completeRateP1 / 5;
             }
 
-            if (gs.GameMode == GameStart.GameType.SinglePlayer)
+            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
             {
                 completeRateCPU = 0;
 
@@ -842,7 +842,7 @@ namespace VelvoTix
                 }
             }
 
-            else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+            else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
             {
                 completeRateCPU = 0;
 
@@ -974,7 +974,7 @@ namespace VelvoTix
 
                                     // Online, the position of any enclosed planet is sent, even
                                     // one the player already owns.
-                                    if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                                    if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                                     {
                                         MPConqPlanet = planet.position;
                                     }
@@ -1033,7 +1033,7 @@ namespace VelvoTix
 
                                         // A captured planet is removed from the opponent's list,
                                         // so the shares of the two sides never overlap.
-                                        if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                                         {
                                             int i = 0;
                                             bool iIsSet = false;
@@ -1071,7 +1071,7 @@ namespace VelvoTix
 
                                         }
 
-                                        else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                                        else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                                         {
                                             int i = 0;
                                             bool iIsSet = false;

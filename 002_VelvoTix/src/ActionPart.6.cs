@@ -43,7 +43,7 @@ namespace VelvoTix
 
                 // The two NPC weapons exist only in solo play, and the second player's weapon only
                 // in networked play.
-                if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                 {
                     if (objConqWeaponNPC1.GetTrace().Count > 0)
                     {
@@ -56,7 +56,7 @@ namespace VelvoTix
                         
                     }
                 }
-                else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                 {
                     if (objConqWeaponP2.GetTrace().Count > 0)
                     {
@@ -166,23 +166,23 @@ namespace VelvoTix
                             player.ConqPlanets.Count > 0 && player.ConqPlanets.Count != getCash4Planets)
                         {
                             Texture2D tex_Planetm = null;
-                            if (player.ConqPlanets[getCash4Planets].planetSiz == RenbeRen.Sprite.planetSize.S)
+                            if (player.ConqPlanets[getCash4Planets].planetSiz == Sprite.planetSize.S)
                             {
                                 tex_Planetm = tex_miniMapP1_S;
                             }
-                            else if (player.ConqPlanets[getCash4Planets].planetSiz == RenbeRen.Sprite.planetSize.M)
+                            else if (player.ConqPlanets[getCash4Planets].planetSiz == Sprite.planetSize.M)
                             {
                                 tex_Planetm = tex_miniMapP1_M;
                             }
-                            else if (player.ConqPlanets[getCash4Planets].planetSiz == RenbeRen.Sprite.planetSize.L)
+                            else if (player.ConqPlanets[getCash4Planets].planetSiz == Sprite.planetSize.L)
                             {
                                 tex_Planetm = tex_miniMapP1_L;
                             }
-                            else if (player.ConqPlanets[getCash4Planets].planetSiz == RenbeRen.Sprite.planetSize.XL)
+                            else if (player.ConqPlanets[getCash4Planets].planetSiz == Sprite.planetSize.XL)
                             {
                                 tex_Planetm = tex_miniMapP1_XL;
                             }
-                            else if (player.ConqPlanets[getCash4Planets].planetSiz == RenbeRen.Sprite.planetSize.XXL)
+                            else if (player.ConqPlanets[getCash4Planets].planetSiz == Sprite.planetSize.XXL)
                             {
                                 tex_Planetm = tex_miniMapP1_XXL;
                             }
@@ -260,7 +260,7 @@ namespace VelvoTix
 
 
 
-                    if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         // When both competitors are conquering, the second message goes on the
                         // higher row so the two do not overlap. When only one is conquering, it
@@ -296,28 +296,28 @@ namespace VelvoTix
 
                         
 
-                    if (gs.GameMode == GameStart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         foreach (Sprite s in player.ConqPlanets)//von spieler
                         {
                             Texture2D tex_Planetm=null;
-                            if (s.planetSiz == RenbeRen.Sprite.planetSize.S)
+                            if (s.planetSiz == Sprite.planetSize.S)
                             {
                                 tex_Planetm = tex_miniMapP1_S;
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.M)
+                            else if (s.planetSiz == Sprite.planetSize.M)
                             {
                                 tex_Planetm = tex_miniMapP1_M;
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.L)
+                            else if (s.planetSiz == Sprite.planetSize.L)
                             {
                                 tex_Planetm = tex_miniMapP1_L;
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.XL)
+                            else if (s.planetSiz == Sprite.planetSize.XL)
                             {
                                 tex_Planetm = tex_miniMapP1_XL;
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.XXL)
+                            else if (s.planetSiz == Sprite.planetSize.XXL)
                             {
                                 tex_Planetm = tex_miniMapP1_XXL;
                             }
@@ -331,23 +331,23 @@ namespace VelvoTix
                         foreach (Sprite c in compet1.ConqPlanets)//von NPC
                         {
                             Texture2D tex_Planetm2 = null;
-                            if (c.planetSiz == RenbeRen.Sprite.planetSize.S)
+                            if (c.planetSiz == Sprite.planetSize.S)
                             {
                                 tex_Planetm2 = tex_miniMapNPC_S;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.M)
+                            else if (c.planetSiz == Sprite.planetSize.M)
                             {
                                 tex_Planetm2 = tex_miniMapNPC_M;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.L)
+                            else if (c.planetSiz == Sprite.planetSize.L)
                             {
                                 tex_Planetm2 = tex_miniMapNPC_L;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.XL)
+                            else if (c.planetSiz == Sprite.planetSize.XL)
                             {
                                 tex_Planetm2 = tex_miniMapNPC_XL;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.XXL)
+                            else if (c.planetSiz == Sprite.planetSize.XXL)
                             {
                                 tex_Planetm2 = tex_miniMapNPC_XXL;
                             }
@@ -361,23 +361,23 @@ namespace VelvoTix
                         foreach (Sprite c in compet2.ConqPlanets)//von NPC2
                         {
                             Texture2D tex_Planetm3 = null;
-                            if (c.planetSiz == RenbeRen.Sprite.planetSize.S)
+                            if (c.planetSiz == Sprite.planetSize.S)
                             {
                                 tex_Planetm3 = tex_miniMapNPC_S;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.M)
+                            else if (c.planetSiz == Sprite.planetSize.M)
                             {
                                 tex_Planetm3 = tex_miniMapNPC_M;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.L)
+                            else if (c.planetSiz == Sprite.planetSize.L)
                             {
                                 tex_Planetm3 = tex_miniMapNPC_L;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.XL)
+                            else if (c.planetSiz == Sprite.planetSize.XL)
                             {
                                 tex_Planetm3 = tex_miniMapNPC_XL;
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.XXL)
+                            else if (c.planetSiz == Sprite.planetSize.XXL)
                             {
                                 tex_Planetm3 = tex_miniMapNPC_XXL;
                             }
@@ -390,12 +390,12 @@ namespace VelvoTix
                         
                         spriteBatch.Draw(tex_orbit_e, mapPositionTest2, Color.White);
                     }
-                    else if (gs.GameMode == GameStart.GameType.MultiPlayer)
+                    else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                     {
                         foreach (Sprite s in player.ConqPlanets)//von spieler
                         {
                             Texture2D tex_Planetm = null;
-                            if (s.planetSiz == RenbeRen.Sprite.planetSize.S)
+                            if (s.planetSiz == Sprite.planetSize.S)
                             {
                                 // In a networked game the local player's planets use the P1
                                 // minimap textures only on the host and the NPC textures on the
@@ -410,7 +410,7 @@ namespace VelvoTix
                                     tex_Planetm = tex_miniMapNPC_S;
                                 }
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.M)
+                            else if (s.planetSiz == Sprite.planetSize.M)
                             {
                                 if (gs.netGame.session.IsHost)
                                 {
@@ -421,7 +421,7 @@ namespace VelvoTix
                                     tex_Planetm = tex_miniMapNPC_M;
                                 }
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.L)
+                            else if (s.planetSiz == Sprite.planetSize.L)
                             {
                                 if (gs.netGame.session.IsHost)
                                 {
@@ -432,7 +432,7 @@ namespace VelvoTix
                                     tex_Planetm = tex_miniMapNPC_L;
                                 }
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.XL)
+                            else if (s.planetSiz == Sprite.planetSize.XL)
                             {
                                 if (gs.netGame.session.IsHost)
                                 {
@@ -443,7 +443,7 @@ namespace VelvoTix
                                     tex_Planetm = tex_miniMapNPC_XL;
                                 }
                             }
-                            else if (s.planetSiz == RenbeRen.Sprite.planetSize.XXL)
+                            else if (s.planetSiz == Sprite.planetSize.XXL)
                             {
                                 if (gs.netGame.session.IsHost)
                                 {
@@ -464,7 +464,7 @@ namespace VelvoTix
                         foreach (Sprite c in player2.ConqPlanets)
                         {
                             Texture2D tex_Planetm2 = null;
-                            if (c.planetSiz == RenbeRen.Sprite.planetSize.S)
+                            if (c.planetSiz == Sprite.planetSize.S)
                             {
                                 if (!gs.netGame.session.IsHost)
                                 {
@@ -475,7 +475,7 @@ namespace VelvoTix
                                     tex_Planetm2 = tex_miniMapNPC_S;
                                 }
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.M)
+                            else if (c.planetSiz == Sprite.planetSize.M)
                             {
                                 if (!gs.netGame.session.IsHost)
                                 {
@@ -486,7 +486,7 @@ namespace VelvoTix
                                     tex_Planetm2 = tex_miniMapNPC_M;
                                 }
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.L)
+                            else if (c.planetSiz == Sprite.planetSize.L)
                             {
                                 if (!gs.netGame.session.IsHost)
                                 {
@@ -497,7 +497,7 @@ namespace VelvoTix
                                     tex_Planetm2 = tex_miniMapNPC_L;
                                 }
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.XL)
+                            else if (c.planetSiz == Sprite.planetSize.XL)
                             {
                                 if (!gs.netGame.session.IsHost)
                                 {
@@ -508,7 +508,7 @@ namespace VelvoTix
                                     tex_Planetm2 = tex_miniMapNPC_XL;
                                 }
                             }
-                            else if (c.planetSiz == RenbeRen.Sprite.planetSize.XXL)
+                            else if (c.planetSiz == Sprite.planetSize.XXL)
                             {
                                 if (!gs.netGame.session.IsHost)
                                 {
@@ -579,23 +579,23 @@ namespace VelvoTix
             // Larger planets are lifted further above the text line so that their picture, drawn
             // at 20 percent scale from its top-left corner, does not cover the message. S and M
             // share the same lift of 50.
-            if (comp.huntedPlayer.planetSiz == RenbeRen.Sprite.planetSize.S)
+            if (comp.huntedPlayer.planetSiz == Sprite.planetSize.S)
             {
                 sizeMulti = 50;
             }
-            else if (comp.huntedPlayer.planetSiz == RenbeRen.Sprite.planetSize.M)
+            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.M)
             {
                 sizeMulti = 50;
             }
-            else if (comp.huntedPlayer.planetSiz == RenbeRen.Sprite.planetSize.L)
+            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.L)
             {
                 sizeMulti = 100;
             }
-            else if (comp.huntedPlayer.planetSiz == RenbeRen.Sprite.planetSize.XL)
+            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.XL)
             {
                 sizeMulti = 150;
             }
-            else if (comp.huntedPlayer.planetSiz == RenbeRen.Sprite.planetSize.XXL)
+            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.XXL)
             {
                 sizeMulti = 200;
             }
@@ -721,7 +721,7 @@ namespace VelvoTix
         /// </summary>
         private bool IsPaused()
         {
-            if (gs.GameMode == GameStart.GameType.SinglePlayer)
+            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
             {
                 bool fx=false;
                 GamePadState input = GamePad.GetState(gs.controllingPlayer);

@@ -17,11 +17,6 @@ namespace VelvoTix
             MultiPlayer,
             SplitScreen,
         };
-        enum PauseMenue
-        {
-            contiGame,
-            exit
-        }
 
         /// <summary>
         /// Draws the in-round overlay: remaining time, the two progress bars, the round number and

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using WindowsGameLibrary1;
 
 namespace VelvoTix
 {
@@ -163,7 +162,7 @@ namespace VelvoTix
 
             // Presence is set after content has loaded and depends only on the game mode. Any
             // other mode leaves the presence as it was.
-            if (GameType.SinglePlayer == gs.GameMode)
+            if (GameType.SinglePlayerCampaign == gs.GameMode)
                 gs.gamer.Presence.PresenceMode = Microsoft.Xna.Framework.GamerServices.GamerPresenceMode.DifficultyMedium;
             else if (GameType.MultiPlayer == gs.GameMode)
             {

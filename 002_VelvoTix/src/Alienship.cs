@@ -14,7 +14,7 @@ namespace VelvoTix
         /// h and w are the sprite's height and width. gameObjectCounter becomes its ID, and upgr
         /// adds a shield.
         /// </summary>
-        public Alienship(Vector2 pos, Vector2 dir, int h, int w, Texture2D tex, Color col,Map ma, int gameObjectCounter, bool upgr)
+        public Alienship(Vector2 pos, Vector2 dir, int h, int w, Texture2D tex, Color col,RenbeRen.Map ma, int gameObjectCounter, bool upgr)
         {
             auraFactor = 6;
             ObjectsToDecide = new List<Sprite>();

@@ -34,7 +34,7 @@ namespace VelvoTix
         /// <param name="p">Startposition</param>
         /// <param name="ma">Karte</param>
         /// <param name="gameObjectCounter"></param>
-        public Asteroids(int h, int w, Texture2D tex, Color col, GameStart.StartPunkt p, Map ma, int gameObjectCounter)
+        public Asteroids(int h, int w, Texture2D tex, Color col, GameStart.StartPunkt p, RenbeRen.Map ma, int gameObjectCounter)
         {
             startp = p;
             auraFactor = 6;

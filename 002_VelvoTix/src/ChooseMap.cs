@@ -16,7 +16,7 @@ namespace VelvoTix
     class ChooseMap:DrawableGameComponent
     {
         // Attributes
-        List<Map> maps;
+        List<RenbeRen.Map> maps;
         SpriteBatch spriteBatch;
         UIHelper drawStr;
 
@@ -72,10 +72,10 @@ namespace VelvoTix
             spriteBatch = new SpriteBatch(this.Game.GraphicsDevice);
                   
             // Get Map information
-            maps = new List<Map>();
+            maps = new List<RenbeRen.Map>();
             // The map list comes from the content pipeline and replaces the empty list created
             // just above.
-            maps = this.Game.Content.Load<List<Map>>("Maps/ChooseMap");
+            maps = this.Game.Content.Load<List<RenbeRen.Map>>("Maps/ChooseMap");
 
             // Load the image for maps, which are not available yet
             tex_levelNotFree = Game.Content.Load<Texture2D>("Textures/ButtonImages/MapTransLevel");
@@ -126,10 +126,10 @@ namespace VelvoTix
         /// Returns the last list entry when no name matches, and a new empty Map when the list is
         /// empty. gs.ChosenMap changes only on a match.
         /// </summary>
-        Map GetMap()
+        RenbeRen.Map GetMap()
 
         {
-            Map ret = new Map();
+            RenbeRen.Map ret = new RenbeRen.Map();
             for (int i = 0; i != maps.Count; ++i)
             {
                 ret = maps[i];
@@ -515,7 +515,7 @@ namespace VelvoTix
             // previous gs.ChosenMap in place.
             for (int i = 0; i != maps.Count; ++i)
             {
-                Map map = maps[i];
+                RenbeRen.Map map = maps[i];
                 if (map.name == star.ToString())
                 {
                     gs.ChosenMap = maps[i];
@@ -699,7 +699,7 @@ namespace VelvoTix
 
                 // The same delay gates A and B, so a press carried over from the previous screen
                 // is ignored for 0.3 s.
-                if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                 {
                     HandleInput(ref elapsedTime);
 
@@ -766,7 +766,7 @@ namespace VelvoTix
 
                 // Lock overlays and "NEW" markers appear only in single player. Network play draws
                 // every planet as open.
-                if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                 {
                     // Level n shows 8 − n locks. Level 1 locks 7 planets, and each later level
                     // removes one lock and labels the newly opened planet "NEW". For example,

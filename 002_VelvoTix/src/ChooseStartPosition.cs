@@ -352,7 +352,7 @@ namespace VelvoTix
                         elapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
 
-                        if (gs.GameMode == ActionPart.GameType.OnePlayer)
+                        if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                         {
                             HandleInput(ref gs.startPointPlayer, ref gs.startPointPlayer2, false);
                             // Reset before GetDrawPos because that method adds to the angle.
@@ -695,8 +695,8 @@ namespace VelvoTix
                         }
 
                         // The foreground layer scrolls at twice the background's speed.
-                        scroll.Update(gameTime, 4f);
-                        scrollForward.Update(gameTime, 8f);
+                        scroll.Update(gameTime, 4f, 0);
+                        scrollForward.Update(gameTime, 8f, 0);
                         base.Update(gameTime);
                         break;
                     }

@@ -49,7 +49,7 @@ namespace VelvoTix
         /// <param name="col">Farbe</param>
         /// <param name="ma">Übergabe der Karte (Map)</param>
         /// <param name="gameObjectCounter"></param>
-        public Competitors(Vector2 pos, Vector2 dir, int h, int w, Texture2D tex, Texture2D texCon, Color col, Map ma, int gameObjectCounter)
+        public Competitors(Vector2 pos, Vector2 dir, int h, int w, Texture2D tex, Texture2D texCon, Color col, RenbeRen.Map ma, int gameObjectCounter)
         {
             // A larger aura factor than shots (2), so this object sees objects from farther away.
             this.auraFactor = 6;

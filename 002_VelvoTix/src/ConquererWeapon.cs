@@ -70,6 +70,7 @@ namespace VelvoTix
             drawtrace.Clear();
             StartNode = 0;
             EndNode = 0;
+            aktPosBookmark = 0;
         }
 
         /// <summary>
@@ -131,6 +132,7 @@ namespace VelvoTix
             {
                 trace.Clear();
                 drawtrace.Clear();
+                aktPosBookmark = 0;
             }
             base.Update(gt);
         }

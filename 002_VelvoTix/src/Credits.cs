@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Net;
-using WindowsGameLibrary1;
 using System.Xml.Serialization;
 
 namespace VelvoTix

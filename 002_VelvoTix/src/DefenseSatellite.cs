@@ -179,7 +179,7 @@ namespace VelvoTix
         {
             // The satellite orbits 3 pixels inside the planet's radius, so it stays within the
             // conquer circle.
-            position = ms.Move(planet.radius - 3, planet.vecCenterReal, orbDir,
+            position = ms.Move((float)(planet.radius - 3), planet.vecCenterReal, orbDir,
                 true, planet.map);
 
             //Rotationsgeschwindigkeit bestimmen

@@ -78,7 +78,7 @@ namespace VelvoTix
         public Competitors comp2;
        
         public bool newGame;
-        public Map ChosenMap;
+        public RenbeRen.Map ChosenMap;
         public Texture2D tex_map;
         public int round;
 
@@ -265,6 +265,8 @@ namespace VelvoTix
 
             //Call to create Gamer Component for Live Connection and Avatars
             Components.Add(new GamerServicesComponent(this));
+            // Drawn after the screens, so the frame rate stays on top of them.
+            Components.Add(new FPSCounter(this) { DrawOrder = 1 });
            
             //Initialize List
             NewGameObjects = new List<Sprite>();
@@ -661,7 +663,7 @@ namespace VelvoTix
             else
             { filename = "savegame.sav"; }
 
-            Stream stream = container.OpenFile(filename, FileMode.OpenOrCreate, FileAccess.Write);
+            Stream stream = container.OpenFile(filename, FileMode.Create, FileAccess.Write);
             XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
             serializer.Serialize(stream, data);
             stream.Close();
@@ -705,7 +707,7 @@ namespace VelvoTix
             else
             { filename = "options.sav"; }
 
-            Stream stream = container.OpenFile(filename, FileMode.OpenOrCreate, FileAccess.Write);
+            Stream stream = container.OpenFile(filename, FileMode.Create, FileAccess.Write);
             XmlSerializer serializer = new XmlSerializer(typeof(OptionsData));
             serializer.Serialize(stream, data);
             stream.Close();
@@ -751,7 +753,7 @@ namespace VelvoTix
             else
             { filename = "online.sav"; }
 
-            Stream stream = container.OpenFile(filename, FileMode.OpenOrCreate, FileAccess.Write);
+            Stream stream = container.OpenFile(filename, FileMode.Create, FileAccess.Write);
             XmlSerializer serializer = new XmlSerializer(typeof(OnlineData));
             serializer.Serialize(stream, data);
             stream.Close();

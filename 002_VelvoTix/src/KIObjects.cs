@@ -140,7 +140,7 @@ namespace VelvoTix
                     elapsedHoldDir += (float)gt.ElapsedGameTime.TotalSeconds;
                     HoldDirectionAndAttack();
                 }
-               else if(CollisionObjectType == GameObjectType.Player1 && elapsedEvade == 0)
+               else if(CollisionObjectType == GameObjectType.Player && elapsedEvade == 0)
                 {
                     // If the player is straight ahead the ship keeps its course and fires instead
                     // of turning away.
@@ -170,7 +170,7 @@ namespace VelvoTix
                     // The first Player1 inside the aura becomes the target.
                     foreach (Sprite s in ObjectsToDecide)
                     {
-                        if (s.typ == GameObjectType.Player1)
+                        if (s.typ == GameObjectType.Player)
                         {
                             playerInAura = true;
                             huntedPlayer = s;

@@ -79,7 +79,7 @@ namespace VelvoTix
         /// <param name="check">Es wird auf prüfung der Grenzen bestanden</param>
         /// <param name="map">Die Map um.. :)</param>
         /// <returns></returns>
-        public Vector2 Move(float unit, Vector2 pos, Vector2 dir, bool check, Map map)
+        public Vector2 Move(float unit, Vector2 pos, Vector2 dir, bool check, RenbeRen.Map map)
         {
             if (check)
             {

@@ -8,7 +8,7 @@ namespace VelvoTix
     class Pirateship : KIObjects
     {
 
-        public Pirateship(Vector2 pos, Vector2 dir, int h, int w, Texture2D tex, Color col, Map ma, int gameObjectCounter, bool upgr)
+        public Pirateship(Vector2 pos, Vector2 dir, int h, int w, Texture2D tex, Color col, RenbeRen.Map ma, int gameObjectCounter, bool upgr)
         {
             // The aura reaches 8 times the ship's size. ObjectsToDecide starts empty, so the first
             // decisions are searches.

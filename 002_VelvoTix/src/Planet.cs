@@ -119,7 +119,7 @@ namespace VelvoTix
                     vecCenterDraw.X = drawPos.X + (width / 2);
                     vecCenterDraw.Y = drawPos.Y + (width / 2);
 
-                    vecOrbit = ms.Move(radius, vecCenterDraw, orbDir, false, map);
+                    vecOrbit = ms.Move((float)radius, vecCenterDraw, orbDir, false, map);
                     rotation = ms.RotateMe(true, factor, orbRotation);
                     orbDir = ms.getDirection();
 

@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using WindowsGameLibrary1;
 
 namespace VelvoTix
 {
@@ -291,7 +290,7 @@ namespace VelvoTix
         /// </summary>
         void GetCashForPlanets()
         {
-            if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
             {
                 foreach (Planet plan1 in comp1.ConqPlanets)
                 {
@@ -650,7 +649,7 @@ namespace VelvoTix
                           GraphicsDevice.Viewport.Width,
                           GraphicsDevice.Viewport.Height);
                     scrollForward = new Scrolling(new List<Texture2D>() { gs.tex_std_tile4, gs.tex_std_tile7, gs.tex_special_tile1, gs.tex_std_tile9, gs.tex_special_tile2, gs.tex_std_tile7, gs.tex_std_tile4, gs.tex_special_tile3 });
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         comp1 = gs.comp1;
                         comp2 = gs.comp2;
@@ -702,7 +701,7 @@ namespace VelvoTix
                 // this side ready, and the switch happens when both sides are ready.
                 if (GamePad.GetState(gs.controllingPlayer).Buttons.Start == ButtonState.Pressed)
                 {
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         GameStatesManager.ActState = GameStatesManager.GameStates.ActionPart;
                         GameStatesManager.IsStateChanged = true;
@@ -736,7 +735,7 @@ namespace VelvoTix
                     gs.playe = play;
                     gs.playe2 = play2;
                     iamReady = true;
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         GameStatesManager.ActState = GameStatesManager.GameStates.ActionPart;
                         GameStatesManager.IsStateChanged = true;
@@ -978,7 +977,7 @@ namespace VelvoTix
                         // sprite and the client uses the second.
                         if (GamePad.GetState(gs.controllingPlayer).Buttons.A == ButtonState.Pressed && controlElapsed > 0.2f && !play.shield)
                         {
-                            if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                             {
                                 noMoney = play.BuyShield(gs.tex_rocket_w_shield, true);
                             }
@@ -2066,7 +2065,7 @@ namespace VelvoTix
                     spriteBatch.Draw(gs.strategy_bl, new Vector2(y, 584), Color.White);
                 }
 
-                if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                 {
                     spriteBatch.Draw(gs.tex_player, new Vector2(34, 590), null, Color.White, 0f, new Vector2(0, 0), 0.25f, SpriteEffects.None, 0f);
                 }
@@ -2201,7 +2200,7 @@ namespace VelvoTix
                 spriteBatch.DrawString(gs.font, "WEAPON", new Vector2(810, 600), Color.White, 0f, new Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
                 if (play.weaponKind == Player.ArtOfWeapon.OneWay)
                 {
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         spriteBatch.Draw(tex_oneShoot, new Vector2(830, 620), Color.White);
                     }
@@ -2219,7 +2218,7 @@ namespace VelvoTix
                 }
                 else if (play.weaponKind == Player.ArtOfWeapon.ThreeWay)
                 {
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         spriteBatch.Draw(tex_threeWay, new Vector2(830, 620), Color.White);
                     }
@@ -2239,7 +2238,7 @@ namespace VelvoTix
                 }
                 else if (play.weaponKind == Player.ArtOfWeapon.Beam)
                 {
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         spriteBatch.Draw(tex_beamShoot, new Vector2(830, 620), Color.White);
                     }
@@ -2306,7 +2305,7 @@ namespace VelvoTix
                     drawStr.DrawBorderForRectangle(spriteBatch, new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 - 2, (base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 - 2)), gs.strategy_bl.Width - 1, gs.strategy_bl.Height, gs.tex_green_hor, gs.tex_green_vert);
                     sb.DrawString(gs.font, "Single", new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 + 92, base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 + 30), Color.White, 0f, new Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
                     pos = new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 + 100, (base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 + 50));
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         sb.Draw(tex_oneShoot, pos, Color.White);
                     }
@@ -2325,7 +2324,7 @@ namespace VelvoTix
 
                     sb.DrawString(gs.font, "3-way", new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 + 198, base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 + 30), Color.White, 0f, new Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
                     pos = new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 + 200, (base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 + 50));
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         sb.Draw(tex_threeWay, pos, Color.White);
                     }
@@ -2344,7 +2343,7 @@ namespace VelvoTix
 
                     sb.DrawString(gs.font, "Double", new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 + 293, base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 + 30), Color.White, 0f, new Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
                     pos = new Vector2(base.GraphicsDevice.Viewport.Width / 2 - gs.strategy_bl.Width / 2 + 300, (base.GraphicsDevice.Viewport.Height / 2 - gs.strategy_bl.Height / 2 + 50));
-                    if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         sb.Draw(tex_beamShoot, pos, Color.White);
                     }

@@ -225,7 +225,7 @@ namespace VelvoTix
                     perfectWin = true;
                 }
 
-                if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                 {
                    
                     // START moves on only after a single player win, and never after stage 8,
@@ -489,7 +489,7 @@ namespace VelvoTix
                 #region End Screen
                 // Ending scene, shown only after winning stage 8 in single player. It replaces the
                 // normal summary.
-                if (gs.ChosenMap.stage == 8 && gs.completeRateP1 > gs.completeRateCPU && gs.GameMode == ActionPart.GameType.SinglePlayer)
+                if (gs.ChosenMap.stage == 8 && gs.completeRateP1 > gs.completeRateCPU && gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                 {
 
                     spriteBatch.Draw(gs.tex_rocket, new Vector2(GraphicsDevice.Viewport.Width / 2 + 260, GraphicsDevice.Viewport.Height / 2), null, Color.White, MathHelper.ToRadians(-90), gs.playe.origin, 1.0f, SpriteEffects.None, 0f);
@@ -584,7 +584,7 @@ namespace VelvoTix
 
                     #region Statistik anzeigen
      
-                    if(gs.completeRateP1>gs.completeRateCPU && gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if(gs.completeRateP1>gs.completeRateCPU && gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         drawStr.CenterTextOnX("Press START to continue",GraphicsDevice.Viewport.Height/2+200);
                         spriteBatch.DrawString(gs.font, drawStr.text, drawStr.posText, Color.White, 0f, drawStr.originText, 1.5f, SpriteEffects.None, 0);
@@ -646,7 +646,7 @@ namespace VelvoTix
 
                             spriteBatch.DrawString(gs.font, drawStr.text, drawStr.posText, Color.White, 0f, drawStr.originText, 3, SpriteEffects.None, 0);
 
-                            if (gs.GameMode == ActionPart.GameType.SinglePlayer)
+                            if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                             {
                                 Vector2 rotationPointCPU = new Vector2();
                                 rotationPointCPU.X = gs.tex_compet_blue.Width / 2;
@@ -682,7 +682,7 @@ namespace VelvoTix
                         x -= gs.tex_statusCPU.Width;
                     }
 
-                    if(gs.GameMode == ActionPart.GameType.SinglePlayer)
+                    if(gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                     {
                         #region CPU Rematch
 
