@@ -139,6 +139,21 @@ namespace VelvoTix.Tests
         }
 
         [Fact]
+        public void OnlineMultiplayerInTrialOnlyOffersThePurchase()
+        {
+            using (GameHarness h = new GameHarness())
+            {
+                h.ToTitleMenu();
+                Assert.True(Guide.IsTrialMode);
+                h.Press(VirtualPad.Down);
+                h.Press(VirtualPad.A);
+                h.Frames(5);
+                Assert.Equal(States.Startscreen, State);
+                Assert.Equal(ActionPart.GameType.SinglePlayerCampaign, h.Game.GameMode);
+            }
+        }
+
+        [Fact]
         public void UnpluggingThePadSendsTheGameBackToTheTitle()
         {
             using (GameHarness h = new GameHarness())
