@@ -15,6 +15,15 @@ namespace VelvoTix.Tests
     {
         static States State { get { return GameStatesManager.ActState; } }
 
+        static void ToOptions(GameHarness h)
+        {
+            h.ToTitleMenu();
+            h.Press(VirtualPad.Down);
+            h.Press(VirtualPad.Down);
+            h.Press(VirtualPad.A);
+            Assert.Equal(States.Options, State);
+        }
+
         [Fact]
         public void ProgramMainShowsTheTitleAndYesEndsIt()
         {
@@ -83,11 +92,7 @@ namespace VelvoTix.Tests
             using (GameHarness h = new GameHarness())
             {
                 root = h.StorageRoot;
-                h.ToTitleMenu();
-                h.Press(VirtualPad.Down);
-                h.Press(VirtualPad.Down);
-                h.Press(VirtualPad.A);
-                Assert.Equal(States.Options, State);
+                ToOptions(h);
                 h.Press(VirtualPad.A);                      // rotation control: vertical
                 h.Press(VirtualPad.Down);
                 h.Press(VirtualPad.A);                      // sound off
@@ -158,11 +163,7 @@ namespace VelvoTix.Tests
         {
             using (GameHarness h = new GameHarness())
             {
-                h.ToTitleMenu();
-                h.Press(VirtualPad.Down);
-                h.Press(VirtualPad.Down);
-                h.Press(VirtualPad.A);
-                Assert.Equal(States.Options, State);
+                ToOptions(h);
                 VirtualPad.Unplug();
                 h.Frames(3);
                 Assert.Equal(States.Startscreen, State);
