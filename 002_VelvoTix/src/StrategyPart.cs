@@ -842,7 +842,8 @@ namespace VelvoTix
                         if (GamePad.GetState(gs.controllingPlayer).Buttons.A == ButtonState.Pressed && controlElapsed > 0.2f && !play.noMoreSpeedUp)
                         {
                             noMoney = play.SpeedUp(true);
-                            speedUpDone++;
+                            if (noMoney)
+                                speedUpDone++;
                             controlElapsed = 0;
 
                             
@@ -910,7 +911,8 @@ namespace VelvoTix
                             noMoney = play.PowerUp(true);
                             // One-shot flag. WriteNetworkData sends it once and then clears it.
                             powerUpOnline = true;
-                            powerUpDone++;
+                            if (noMoney)
+                                powerUpDone++;
                             controlElapsed = 0;
 
                             

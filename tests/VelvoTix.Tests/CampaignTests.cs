@@ -354,5 +354,230 @@ namespace VelvoTix.Tests
                 Guide.SimulateTrialMode = true;
             }
         }
+
+        /// <summary>A loop of points around centre c, as the trace records them, 25 apart.</summary>
+        static List<Vector2> Loop(Vector2 c, float r, int points)
+        {
+            return Enumerable.Range(0, points).Select(i => c + r * new Vector2((float)Math.Cos(i * 25.0 / r), (float)Math.Sin(i * 25.0 / r))).ToList();
+        }
+
+        [Fact]
+        public void ConquestNeedsAClosedLoopWithinTheOrbitThatGoesRoundThePlanet()
+        {
+            using (GameHarness h = new GameHarness())
+            {
+                Texture2D tex = h.Game.Content.Load<Texture2D>("Textures/Planets/Nu Earth_S");
+                Planet planet = new Planet(new Vector2(2200, 3300), tex.Width, tex.Height, tex, tex, 150, Color.White, 200, new RenbeRen.Map(), 20, 1);
+                Vector2 c = planet.vecCenterReal;
+                Assert.Equal(330, planet.radius);
+
+                // The ship's trace: the loop closes once the tip comes back near an old point.
+                object weapon = Activator.CreateInstance(typeof(ActionPart).Assembly.GetType("VelvoTix.ConquererWeapon"), tex, Color.White, 1280, 720, 1);
+                MethodInfo add = weapon.GetType().GetMethod("AddTrace", new[] { typeof(Vector2), typeof(Vector2) });
+                List<Vector2> loop = Loop(c, 255, 70);
+                int closed = -1;
+                for (int i = 0; i < loop.Count && closed < 0; i++)
+                {
+                    add.Invoke(weapon, new object[] { loop[i], Vector2.Zero });
+                    ((Sprite)weapon).Update(new GameTime());
+                    closed = (bool)Get(weapon, "IsCircleComplete") ? i : -1;
+                }
+                Assert.InRange(closed, 60, 66);
+                Assert.Equal(0, (int)Get(weapon, "StartNode"));
+                Assert.Equal(closed + 1, (int)Get(weapon, "EndNode"));
+                Assert.True(planet.CheckIfConquered(loop, 0, closed + 1, true));
+
+                // Outside the orbit ring, or a loop beside the planet, takes nothing.
+                List<Vector2> wide = Loop(c, 345, 88);
+                Assert.False(planet.CheckIfConquered(wide, 0, wide.Count, true));
+                List<Vector2> beside = Loop(c + new Vector2(240, 0), 70, 18);
+                Assert.False(planet.CheckIfConquered(beside, 0, beside.Count, true));
+
+                // A trace of more than 300 points is dropped.
+                for (int i = 0; i < 301; i++)
+                {
+                    add.Invoke(weapon, new object[] { new Vector2(i * 30, 0), Vector2.Zero });
+                }
+                ((Sprite)weapon).Update(new GameTime());
+                Assert.Empty((List<Vector2>)Get(weapon, "trace"));
+            }
+        }
+
+        [Fact]
+        public void ShotsKillForTheirValueShieldsTakeOneHitAndADeadShipRespawnsAtItsEdge()
+        {
+            using (GameHarness h = new GameHarness())
+            {
+                ToRound(h);
+                Player p = Action(h).player;
+                // An alien straight ahead is shot; once it has burnt out the player gets its value
+                // and it starts again from its start point.
+                Sprite alien = Objects(h).First(s => s.typ == Sprite.GameObjectType.Alien);
+                alien.position = p.position + new Vector2(0, -130);
+                VirtualPad.Button(VirtualPad.A, true);
+                Assert.True(h.Until(() => !alien.alive, 1));
+                VirtualPad.Button(VirtualPad.A, false);
+                Assert.Equal(p.GameObjectsID, alien.KillerID);
+                Assert.Equal(0, p.fund);
+                Assert.True(h.Until(() => alien.elapsedRespawn > 0, 4));
+                Assert.Equal(alien.value, p.fund);
+                Assert.Equal(alien.startpoint, alien.position);
+
+                // A shield takes one hit.
+                h.Seconds(1);
+                Sprite rock = Objects(h).First(s => s.typ == Sprite.GameObjectType.Asteroid);
+                p.shield = true;
+                rock.position = p.position;
+                h.Frames(2);
+                Assert.True(p.alive);
+                Assert.False(p.shield);
+                Assert.False(rock.alive);
+
+                // Without one the ship blows up and comes back at its edge, alive after 3 s.
+                VirtualPad.Axis(VirtualPad.RT, Full);
+                h.Seconds(1);
+                VirtualPad.Axis(VirtualPad.RT, Off);
+                rock = Objects(h).First(s => s.typ == Sprite.GameObjectType.Asteroid && s.alive);
+                rock.position = p.position;
+                h.Frames(2);
+                Assert.False(p.alive);
+                Assert.Equal(rock.GameObjectsID, p.KillerID);
+                Assert.True(h.Until(() => p.position == new Vector2(2000, 3980), 4));
+                Assert.Contains(p, Objects(h));
+                Assert.False(p.alive);
+                Assert.True(h.Until(() => p.alive, 4));
+            }
+        }
+
+        [Fact]
+        public void ShopChargesItsPricesAndRefusesWhatTheCashDoesNotCover()
+        {
+            using (GameHarness h = new GameHarness())
+            {
+                ToRound(h);
+                ConquerNuEarth(h);
+                EndRound(h, States.StrategyPart);
+                h.Seconds(0.3);
+                object shop = Screen(h, "StrategyPart");
+                Player p = (Player)Get(shop, "play");
+                Sprite planet = Assert.Single(p.ConqPlanets);
+
+                // Speed and power bought in an earlier visit; 999 cash buys neither speed (1000)
+                // nor power (1500), and B has nothing of this visit to undo.
+                p.speed = 8.0f;
+                p.PowerUpRange = 350;
+                p.fund = 999;
+                h.Press(VirtualPad.A);
+                Assert.False((bool)Get(shop, "noMoney"));    // "not enough money"
+                h.Press(VirtualPad.B);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.B);
+                Assert.Equal(8.0f, p.speed);
+                Assert.Equal(350, p.PowerUpRange);
+                Assert.Equal(999, p.fund);
+
+                // Satellites for the owned planet: 50, 100, 200, three at most.
+                p.fund = 1000;
+                h.Press(VirtualPad.Up);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.A);
+                Assert.Equal(3, planet.countSatelllite);
+                Assert.Equal(650, p.fund);
+                Assert.Equal(3, h.Game.NewGameObjects.Count(s => s.typ == Sprite.GameObjectType.DefenseSatellite && s.planet == planet));
+
+                // The smaller orbit costs 600, the much smaller one 1200.
+                h.Press(VirtualPad.Down);
+                h.Press(VirtualPad.A);
+                Assert.Equal(50, p.fund);
+                Assert.Equal(145, planet.orbit);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                Assert.Equal(50, p.fund);
+                Assert.Equal(145, planet.orbit);
+                h.Press(VirtualPad.B);
+
+                // Power 1500, the three-way gun 2000, the double gun 1500.
+                p.fund = 5000;
+                h.Press(VirtualPad.Down);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                Assert.Equal(450, p.PowerUpRange);
+                Assert.Equal(0.4f, p.PowerUpFrequence);
+                Assert.Equal(3500, p.fund);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                Assert.Equal(Player.ArtOfWeapon.ThreeWay, p.weaponKind);
+                Assert.Equal(1500, p.fund);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);
+                Assert.Equal(Player.ArtOfWeapon.Beam, p.weaponKind);
+                Assert.Equal(0, p.fund);
+                h.Press(VirtualPad.Left);
+                h.Press(VirtualPad.Left);
+                h.Press(VirtualPad.A);
+                Assert.False((bool)Get(shop, "noMoney"));
+                Assert.Equal(Player.ArtOfWeapon.Beam, p.weaponKind);
+            }
+        }
+
+        [Fact]
+        public void AMapOpensOnceTheLevelReachesItsStageAndOnlyWinningTheLatestStageRaisesIt()
+        {
+            using (GameHarness h = new GameHarness())
+            {
+                h.ToTitleMenu();
+                h.Game.level = 2;
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.Down);
+                h.Press(VirtualPad.Right);
+                h.Press(VirtualPad.A);                      // Kopro, stage 3
+                Assert.Equal(States.ChooseMap, State);
+                h.Press(VirtualPad.Left);
+                h.Press(VirtualPad.A);                      // Melen, stage 2
+                Assert.Equal(States.ChooseStartPosition, State);
+                RenbeRen.Map melen = h.Game.ChosenMap;
+
+                // The summary of a won game on an earlier stage leaves the level; on the latest
+                // stage it raises it, and in trial mode it is not saved.
+                h.Game.ChosenMap = new RenbeRen.Map { name = "Zeron", stage = 1 };
+                Summary(h, 20, 10);
+                h.Press(VirtualPad.Start);
+                Assert.Equal(States.ChooseMap, State);
+                Assert.Equal(2, h.Game.level);
+                h.Game.ChosenMap = melen;
+                Summary(h, 20, 10);
+                h.Press(VirtualPad.Start);
+                Assert.Equal(3, h.Game.level);
+                Assert.Contains("<Level>1</Level>", File.ReadAllText(Path.Combine(h.Container, "savegame.sav")));
+
+                // A lost one does not go on with Start but offers RETRY; NO goes to the title.
+                Summary(h, 10, 20);
+                h.Press(VirtualPad.Start);
+                Assert.Equal(States.Summary, State);
+                h.Seconds(2);
+                Assert.True((bool)Get(Screen(h, "Summary"), "retryStart"));
+                h.Press(VirtualPad.A);
+                Assert.Equal(States.Startscreen, State);
+                Assert.Equal(3, h.Game.level);
+            }
+        }
+
+        static void Summary(GameHarness h, int p1, int cpu)
+        {
+            h.Game.completeRateP1 = p1;
+            h.Game.completeRateCPU = cpu;
+            GameStatesManager.ActState = States.Summary;
+            GameStatesManager.IsStateChanged = true;
+            h.Frames(3);
+        }
     }
 }
