@@ -377,7 +377,10 @@ namespace VelvoTix
                     {
                         WriteNetworkData();
                         gs.netGame.UpdateNetwork();
-                        ReadNetworkData();
+                        // A peer that has just ended the game leaves during UpdateNetwork, which
+                        // clears the session (Networking.OnGamerLeft); the branch below handles that.
+                        if (gs.netGame.session != null)
+                            ReadNetworkData();
                     }
                     else
                     {
