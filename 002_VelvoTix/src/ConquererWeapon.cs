@@ -128,11 +128,11 @@ namespace VelvoTix
         {
             CheckCompleteCircle();
             // Long traces are dropped entirely, so a loop has to close within about 300 points.
+            // ClearTrace also forgets the loop just found in it (StartNode, EndNode), which
+            // CheckConquests would otherwise look up in the emptied trace.
             if (trace.Count > 300)
             {
-                trace.Clear();
-                drawtrace.Clear();
-                aktPosBookmark = 0;
+                ClearTrace();
             }
             base.Update(gt);
         }
