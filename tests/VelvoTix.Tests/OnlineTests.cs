@@ -218,14 +218,22 @@ namespace VelvoTix.Tests
                 Networking host = new Networking();
                 Networking guest = new Networking();
                 host.CreateNetGame(0, false);
-                WhilePumped(host, () => guest.FindSession(0));
-                Assert.True(Pump(() => host.session.AllGamers.Count == 2, host, guest));
-                Networking leaving = hostLeaves ? host : guest, staying = hostLeaves ? guest : host;
-                leaving.session.Dispose();
-                leaving.session = null;
-                // GamerLeft (and on a guest SessionEnded) disposes and clears the session, which
-                // sends each screen back to the title.
-                Assert.True(Pump(() => staying.session == null, staying));
+                try
+                {
+                    WhilePumped(host, () => guest.FindSession(0));
+                    Assert.True(Pump(() => host.session.AllGamers.Count == 2, host, guest));
+                    Networking leaving = hostLeaves ? host : guest, staying = hostLeaves ? guest : host;
+                    leaving.session.Dispose();
+                    leaving.session = null;
+                    // GamerLeft (and on a guest SessionEnded) disposes and clears the session, which
+                    // sends each screen back to the title.
+                    Assert.True(Pump(() => staying.session == null, staying));
+                }
+                finally
+                {
+                    guest.session?.Dispose();
+                    host.session?.Dispose();
+                }
             }
         }
 
@@ -276,9 +284,10 @@ namespace VelvoTix.Tests
         public void TheHostPlaysAMatchAgainstTheOtherCopyToTheSummary()
         {
             Guide.SimulateTrialMode = false;
+            GameHarness h = null;
             try
             {
-                using (GameHarness h = new GameHarness())
+                using (h = new GameHarness())
                 {
                     h.ToTitleMenu();
                     h.Press(VirtualPad.Down);
@@ -336,15 +345,17 @@ namespace VelvoTix.Tests
                         List<Sprite> objects = ((GameObjectsContainer)GameHarness.Field(action, "objects")).GetObjects();
                         Sprite planet = objects.First(o => o.typ == Sprite.GameObjectType.Planet);
                         Vector2 at = new Vector2(1000, 1000);
-                        Play(h, guest, () => false, 0.03, Round(at, true, planet.position, false));
-                        Assert.Equal(at, player2.position);
+                        Assert.True(Play(h, guest, () => player2.position == at, 1, Round(at, true, planet.position, false)));
                         Assert.Contains(objects, o => o is Weapon && o.GameObjectsID == player2.GameObjectsID);
                         Assert.Contains(planet, player2.ConqPlanets);
                         Assert.Equal(player2.GameObjectsID, planet.GameObjectsID);
                         Assert.Contains(guest.Received, r => { r.BaseStream.Position = 0; return r.ReadInt32() == (int)GameStart.packetType.Action; });
 
-                        // The round ends; when both have counted their planets, the shop.
+                        // The round ends (its banner cut short); when both have counted their
+                        // planets, the shop.
                         GameHarness.SetField(action, "time", TimeSpan.Zero);
+                        h.Frames(2);
+                        GameHarness.SetField(action, "elapsedEndRound", 6.9f);
                         Assert.True(Play(h, guest, () => State == States.StrategyPart, 15, Round(at, false, Vector2.Zero, true)));
                         Assert.True(Play(h, guest, () => h.Game.playe2.shield, 1, Shop(true, false)));
                         VirtualPad.Button(VirtualPad.Start, true);
@@ -356,6 +367,8 @@ namespace VelvoTix.Tests
                         h.Frames(2);
                         GameHarness.SetField(action, "round", 5);
                         GameHarness.SetField(action, "time", TimeSpan.Zero);
+                        h.Frames(2);
+                        GameHarness.SetField(action, "elapsedEndRound", 6.9f);
                         Assert.True(Play(h, guest, () => State == States.Summary, 15, Round(at, false, Vector2.Zero, true)), State + " round " + h.Game.round);
                         h.Seconds(2.1);
                         h.Press(VirtualPad.A);
@@ -386,6 +399,7 @@ namespace VelvoTix.Tests
             finally
             {
                 Guide.SimulateTrialMode = true;
+                h?.Game.netGame?.session?.Dispose();
             }
         }
     }
