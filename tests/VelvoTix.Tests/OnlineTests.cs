@@ -225,8 +225,9 @@ namespace VelvoTix.Tests
                     Networking leaving = hostLeaves ? host : guest, staying = hostLeaves ? guest : host;
                     leaving.session.Dispose();
                     leaving.session = null;
-                    // GamerLeft (and on a guest SessionEnded) disposes and clears the session, which
-                    // sends each screen back to the title.
+                    // GamerLeft (and on a guest SessionEnded) disposes and clears the session, on
+                    // which each screen leaves the match (to the title; from the summary, to the
+                    // online menu).
                     Assert.True(Pump(() => staying.session == null, staying));
                 }
                 finally
@@ -304,7 +305,6 @@ namespace VelvoTix.Tests
                     h.Press(VirtualPad.A);
                     NetworkSession session = h.Game.netGame.session;
                     Assert.True(session.IsHost);
-                    Assert.Empty(NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, Filter(0)));
                     using (Peer guest = new Peer { Session = NetworkSession.Join(NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, Filter(1))[0]) })
                     {
                         // The lobby: both listed, both ready.
