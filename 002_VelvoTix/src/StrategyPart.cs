@@ -841,8 +841,9 @@ namespace VelvoTix
                         // return value becomes the warning flag.
                         if (GamePad.GetState(gs.controllingPlayer).Buttons.A == ButtonState.Pressed && controlElapsed > 0.2f && !play.noMoreSpeedUp)
                         {
+                            float speedBefore = play.speed;
                             noMoney = play.SpeedUp(true);
-                            if (noMoney)
+                            if (play.speed != speedBefore)
                                 speedUpDone++;
                             controlElapsed = 0;
 
@@ -908,10 +909,11 @@ namespace VelvoTix
                         }
                         if (GamePad.GetState(gs.controllingPlayer).Buttons.A == ButtonState.Pressed && controlElapsed > 0.2f && !play.noMorePowerUP)
                         {
+                            int rangeBefore = play.PowerUpRange;
                             noMoney = play.PowerUp(true);
                             // One-shot flag. WriteNetworkData sends it once and then clears it.
                             powerUpOnline = true;
-                            if (noMoney)
+                            if (play.PowerUpRange != rangeBefore)
                                 powerUpDone++;
                             controlElapsed = 0;
 

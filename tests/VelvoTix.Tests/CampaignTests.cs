@@ -267,8 +267,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);                      // Continue Game
                 Assert.False((bool)Get(a, "pause"));
                 Assert.True(Time(h) < time);
-                var st = Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.One);
-                Assert.True(a.player.position.Y < 3980, a.player.position + " " + a.player.alive + " " + st.Triggers.Right + " " + Get(a, "pause") + " " + a.player.direction + " " + a.player.speed);
+                Assert.True(a.player.position.Y < position.Y);
                 VirtualPad.Axis(VirtualPad.RT, Off);
                 h.Press(VirtualPad.Start);
                 h.Press(VirtualPad.Down);                   // Back To Menu
@@ -462,8 +461,9 @@ namespace VelvoTix.Tests
                 Player p = (Player)Get(shop, "play");
                 Sprite planet = Assert.Single(p.ConqPlanets);
 
-                // Speed and power bought in an earlier visit; 999 cash buys neither speed (1000)
-                // nor power (1500), and B has nothing of this visit to undo.
+                // Speed and power bought in an earlier visit: 999 cash buys neither speed (1000)
+                // nor power (1500), at the top step A buys nothing, and B has nothing of this
+                // visit to undo.
                 p.speed = 8.0f;
                 p.PowerUpRange = 350;
                 p.fund = 999;
@@ -476,6 +476,18 @@ namespace VelvoTix.Tests
                 Assert.Equal(8.0f, p.speed);
                 Assert.Equal(350, p.PowerUpRange);
                 Assert.Equal(999, p.fund);
+                p.speed = 9.5f;
+                p.PowerUpRange = 650;
+                p.fund = 5000;
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.B);
+                h.Press(VirtualPad.Left);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.B);
+                Assert.Equal(9.5f, p.speed);
+                Assert.Equal(650, p.PowerUpRange);
+                Assert.Equal(5000, p.fund);
+                p.PowerUpRange = 350;
 
                 // Satellites for the owned planet: 50, 100, 200, three at most.
                 p.fund = 1000;
