@@ -278,7 +278,7 @@ namespace VelvoTix.Tests
         }
 
         [Fact]
-        public void ShopBuysWithCashBUndoesAndStartGoesToTheNextRound()
+        public void ShopBuysWithCashBUndoesAndTheTimerGoesToTheNextRound()
         {
             using (GameHarness h = new GameHarness())
             {
@@ -302,8 +302,9 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.A);
-                h.Press(VirtualPad.Start);
-                Assert.Equal(States.ActionPart, State);
+                // The shop's 45 s run out: the next round.
+                Assert.InRange(((TimeSpan)Get(shop, "time")).TotalSeconds, 40, 45);
+                Assert.True(h.Until(() => State == States.ActionPart, 46));
                 h.Frame();
                 Player next = Action(h).player;
                 Assert.Same(p, next);
@@ -538,6 +539,14 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.False((bool)Get(shop, "noMoney"));
                 Assert.Equal(Player.ArtOfWeapon.Beam, p.weaponKind);
+
+                // Start leaves the shop; the next round has the satellites and the smaller orbit.
+                h.Press(VirtualPad.B);
+                h.Press(VirtualPad.Start);
+                Assert.Equal(States.ActionPart, State);
+                h.Frame();
+                Assert.Equal(3, Objects(h).Count(s => s.typ == Sprite.GameObjectType.DefenseSatellite && s.planet.position == planet.position));
+                Assert.Equal(325, NuEarth(h).radius);
             }
         }
 
@@ -561,18 +570,19 @@ namespace VelvoTix.Tests
                 // The summary of a won game on an earlier stage leaves the level; on the latest
                 // stage it raises it, and in trial mode it is not saved.
                 h.Game.ChosenMap = new RenbeRen.Map { name = "Zeron", stage = 1 };
-                Summary(h, 20, 10);
+                ShowSummary(h, 20, 10);
                 h.Press(VirtualPad.Start);
                 Assert.Equal(States.ChooseMap, State);
                 Assert.Equal(2, h.Game.level);
                 h.Game.ChosenMap = melen;
-                Summary(h, 20, 10);
+                ShowSummary(h, 20, 10);
                 h.Press(VirtualPad.Start);
                 Assert.Equal(3, h.Game.level);
                 Assert.Contains("<Level>1</Level>", File.ReadAllText(Path.Combine(h.Container, "savegame.sav")));
 
-                // A lost one does not go on with Start but offers RETRY; NO goes to the title.
-                Summary(h, 10, 20);
+                // A lost one does not go on with Start but offers RETRY: NO goes to the title, YES
+                // plays the map again from round 1.
+                ShowSummary(h, 10, 20);
                 h.Press(VirtualPad.Start);
                 Assert.Equal(States.Summary, State);
                 h.Seconds(2);
@@ -580,10 +590,17 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.Startscreen, State);
                 Assert.Equal(3, h.Game.level);
+                ShowSummary(h, 10, 20);
+                h.Seconds(2);
+                h.Press(VirtualPad.Up);
+                h.Press(VirtualPad.A);
+                Assert.Equal(States.ActionPart, State);
+                Assert.Equal(1, h.Game.round);
+                Assert.True(h.Game.newGame);
             }
         }
 
-        static void Summary(GameHarness h, int p1, int cpu)
+        static void ShowSummary(GameHarness h, int p1, int cpu)
         {
             h.Game.completeRateP1 = p1;
             h.Game.completeRateCPU = cpu;
