@@ -267,8 +267,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);                      // Continue Game
                 Assert.False((bool)Get(a, "pause"));
                 Assert.True(Time(h) < time);
-                var st = Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.One);
-                Assert.True(a.player.position.Y < 3980, a.player.position + " " + a.player.alive + " " + st.Triggers.Right + " " + Get(a, "pause") + " " + a.player.direction + " " + a.player.speed);
+                Assert.True(a.player.position.Y < position.Y);
                 VirtualPad.Axis(VirtualPad.RT, Off);
                 h.Press(VirtualPad.Start);
                 h.Press(VirtualPad.Down);                   // Back To Menu
@@ -279,7 +278,7 @@ namespace VelvoTix.Tests
         }
 
         [Fact]
-        public void ShopBuysWithCashBUndoesAndStartGoesToTheNextRound()
+        public void ShopBuysWithCashBUndoesAndTheTimerGoesToTheNextRound()
         {
             using (GameHarness h = new GameHarness())
             {
@@ -303,8 +302,9 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.A);
-                h.Press(VirtualPad.Start);
-                Assert.Equal(States.ActionPart, State);
+                // The shop's 45 s run out: the next round.
+                Assert.InRange(((TimeSpan)Get(shop, "time")).TotalSeconds, 40, 45);
+                Assert.True(h.Until(() => State == States.ActionPart, 46));
                 h.Frame();
                 Player next = Action(h).player;
                 Assert.Same(p, next);
@@ -462,8 +462,9 @@ namespace VelvoTix.Tests
                 Player p = (Player)Get(shop, "play");
                 Sprite planet = Assert.Single(p.ConqPlanets);
 
-                // Speed and power bought in an earlier visit; 999 cash buys neither speed (1000)
-                // nor power (1500), and B has nothing of this visit to undo.
+                // Speed and power bought in an earlier visit: 999 cash buys neither speed (1000)
+                // nor power (1500), at the top step A buys nothing, and B has nothing of this
+                // visit to undo.
                 p.speed = 8.0f;
                 p.PowerUpRange = 350;
                 p.fund = 999;
@@ -476,6 +477,18 @@ namespace VelvoTix.Tests
                 Assert.Equal(8.0f, p.speed);
                 Assert.Equal(350, p.PowerUpRange);
                 Assert.Equal(999, p.fund);
+                p.speed = 9.5f;
+                p.PowerUpRange = 650;
+                p.fund = 5000;
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.B);
+                h.Press(VirtualPad.Left);
+                h.Press(VirtualPad.A);
+                h.Press(VirtualPad.B);
+                Assert.Equal(9.5f, p.speed);
+                Assert.Equal(650, p.PowerUpRange);
+                Assert.Equal(5000, p.fund);
+                p.PowerUpRange = 350;
 
                 // Satellites for the owned planet: 50, 100, 200, three at most.
                 p.fund = 1000;
@@ -526,6 +539,14 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.False((bool)Get(shop, "noMoney"));
                 Assert.Equal(Player.ArtOfWeapon.Beam, p.weaponKind);
+
+                // Start leaves the shop; the next round has the satellites and the smaller orbit.
+                h.Press(VirtualPad.B);
+                h.Press(VirtualPad.Start);
+                Assert.Equal(States.ActionPart, State);
+                h.Frame();
+                Assert.Equal(3, Objects(h).Count(s => s.typ == Sprite.GameObjectType.DefenseSatellite && s.planet.position == planet.position));
+                Assert.Equal(325, NuEarth(h).radius);
             }
         }
 
@@ -549,18 +570,19 @@ namespace VelvoTix.Tests
                 // The summary of a won game on an earlier stage leaves the level; on the latest
                 // stage it raises it, and in trial mode it is not saved.
                 h.Game.ChosenMap = new RenbeRen.Map { name = "Zeron", stage = 1 };
-                Summary(h, 20, 10);
+                ShowSummary(h, 20, 10);
                 h.Press(VirtualPad.Start);
                 Assert.Equal(States.ChooseMap, State);
                 Assert.Equal(2, h.Game.level);
                 h.Game.ChosenMap = melen;
-                Summary(h, 20, 10);
+                ShowSummary(h, 20, 10);
                 h.Press(VirtualPad.Start);
                 Assert.Equal(3, h.Game.level);
                 Assert.Contains("<Level>1</Level>", File.ReadAllText(Path.Combine(h.Container, "savegame.sav")));
 
-                // A lost one does not go on with Start but offers RETRY; NO goes to the title.
-                Summary(h, 10, 20);
+                // A lost one does not go on with Start but offers RETRY: NO goes to the title, YES
+                // plays the map again from round 1.
+                ShowSummary(h, 10, 20);
                 h.Press(VirtualPad.Start);
                 Assert.Equal(States.Summary, State);
                 h.Seconds(2);
@@ -568,10 +590,17 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.Startscreen, State);
                 Assert.Equal(3, h.Game.level);
+                ShowSummary(h, 10, 20);
+                h.Seconds(2);
+                h.Press(VirtualPad.Up);
+                h.Press(VirtualPad.A);
+                Assert.Equal(States.ActionPart, State);
+                Assert.Equal(1, h.Game.round);
+                Assert.True(h.Game.newGame);
             }
         }
 
-        static void Summary(GameHarness h, int p1, int cpu)
+        static void ShowSummary(GameHarness h, int p1, int cpu)
         {
             h.Game.completeRateP1 = p1;
             h.Game.completeRateCPU = cpu;
