@@ -26,17 +26,10 @@ namespace VelvoTix.Tests
         static readonly MethodInfo runQueued = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
             .GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
 
-        static object Get(object o, string name)
-        {
-            const BindingFlags any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-            FieldInfo f = o.GetType().GetField(name, any);
-            return f != null ? f.GetValue(o) : o.GetType().GetProperty(name, any).GetValue(o);
-        }
-
         static object Screen(GameHarness h, string name) { return h.Game.Components.First(c => c.GetType().Name == name); }
         static ActionPart Action(GameHarness h) { return h.Game.Components.OfType<ActionPart>().Single(); }
-        static List<Sprite> Objects(GameHarness h) { return ((GameObjectsContainer)Get(Action(h), "objects")).GetObjects(); }
-        static TimeSpan Time(GameHarness h) { return (TimeSpan)Get(Action(h), "time"); }
+        static List<Sprite> Objects(GameHarness h) { return ((GameObjectsContainer)GameHarness.Field(Action(h), "objects")).GetObjects(); }
+        static TimeSpan Time(GameHarness h) { return (TimeSpan)GameHarness.Field(Action(h), "time"); }
         static int Shots(GameHarness h) { return Objects(h).Count(s => s.typ == Sprite.GameObjectType.Shoot && s.GameObjectsID == Action(h).player.GameObjectsID); }
         static Planet NuEarth(GameHarness h) { return Objects(h).OfType<Planet>().Single(p => p.position == new Vector2(2200, 3300)); }
 
@@ -122,14 +115,14 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.ChooseMap, State);
                 object map = Screen(h, "ChooseMap");
-                Assert.Equal("Zeron", Get(map, "star").ToString());
+                Assert.Equal("Zeron", GameHarness.Field(map, "star").ToString());
                 VirtualPad.Axis(VirtualPad.LeftY, Full);        // stick down
                 h.Frames(3);
                 VirtualPad.Axis(VirtualPad.LeftY, 0);
                 h.Frames(9);
-                Assert.Equal("Melen", Get(map, "star").ToString());
+                Assert.Equal("Melen", GameHarness.Field(map, "star").ToString());
                 h.Press(VirtualPad.Right);
-                Assert.Equal("Kopro", Get(map, "star").ToString());
+                Assert.Equal("Kopro", GameHarness.Field(map, "star").ToString());
                 // Level 1 opens stage 1 only: Kopro (3) and Melen (2) are refused.
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.ChooseMap, State);
@@ -139,7 +132,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.B);
                 Assert.Equal(States.Startscreen, State);
                 h.Press(VirtualPad.A);
-                Assert.Equal("Zeron", Get(map, "star").ToString());
+                Assert.Equal("Zeron", GameHarness.Field(map, "star").ToString());
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.ChooseStartPosition, State);
                 Assert.Equal("Zeron", h.Game.ChosenMap.name);
@@ -228,19 +221,19 @@ namespace VelvoTix.Tests
                 Planet planet = NuEarth(h);
                 Assert.Equal(100, ConquerNuEarth(h));
                 Assert.Equal(p.GameObjectsID, planet.GameObjectsID);
-                Assert.True((float)Get(a, "elapsedConquered") > 0);
+                Assert.True((float)GameHarness.Field(a, "elapsedConquered") > 0);
                 h.Frame();
-                Assert.Equal(20, (int)Get(a, "completeRateP1"));
+                Assert.Equal(20, (int)GameHarness.Field(a, "completeRateP1"));
                 // Letting LT go drops the trace and the round goes on.
                 h.Frames(3);
-                Assert.Empty((List<Vector2>)Get(Get(a, "objConqWeaponP1"), "trace"));
+                Assert.Empty((List<Vector2>)GameHarness.Field(GameHarness.Field(a, "objConqWeaponP1"), "trace"));
                 Assert.Equal(States.ActionPart, State);
 
                 // The timer ends the round; after the banner each owned planet pays its value.
                 int fund = p.fund;
                 GameHarness.SetField(a, "time", TimeSpan.FromSeconds(0.5));
                 h.Seconds(1);
-                Assert.True((float)Get(a, "elapsedEndRound") > 0);
+                Assert.True((float)GameHarness.Field(a, "elapsedEndRound") > 0);
                 Assert.Equal(fund, p.fund);
                 Assert.True(h.Until(() => State == States.StrategyPart, 12));
                 Assert.Equal(fund + planet.value, p.fund);
@@ -258,14 +251,14 @@ namespace VelvoTix.Tests
                 h.Seconds(1);
                 Vector2 position = a.player.position;
                 h.Press(VirtualPad.Start);
-                Assert.True((bool)Get(a, "pause"));
+                Assert.True((bool)GameHarness.Field(a, "pause"));
                 TimeSpan time = Time(h);
                 VirtualPad.Axis(VirtualPad.RT, Full);
                 h.Seconds(1);
                 Assert.Equal(time, Time(h));
                 Assert.Equal(position, a.player.position);
                 h.Press(VirtualPad.A);                      // Continue Game
-                Assert.False((bool)Get(a, "pause"));
+                Assert.False((bool)GameHarness.Field(a, "pause"));
                 Assert.True(Time(h) < time);
                 Assert.True(a.player.position.Y < position.Y);
                 VirtualPad.Axis(VirtualPad.RT, Off);
@@ -286,7 +279,7 @@ namespace VelvoTix.Tests
                 EndRound(h, States.StrategyPart);
                 h.Seconds(0.3);
                 object shop = Screen(h, "StrategyPart");
-                Player p = (Player)Get(shop, "play");
+                Player p = (Player)GameHarness.Field(shop, "play");
                 p.fund = 1300;
                 h.Press(VirtualPad.A);                      // Speed up, 1000
                 Assert.Equal(8.0f, p.speed);
@@ -303,7 +296,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.A);
                 // The shop's 45 s run out: the next round.
-                Assert.InRange(((TimeSpan)Get(shop, "time")).TotalSeconds, 40, 45);
+                Assert.InRange(((TimeSpan)GameHarness.Field(shop, "time")).TotalSeconds, 40, 45);
                 Assert.True(h.Until(() => State == States.ActionPart, 46));
                 h.Frame();
                 Player next = Action(h).player;
@@ -311,7 +304,7 @@ namespace VelvoTix.Tests
                 Assert.Equal(8.0f, next.speed);
                 Assert.True(next.shield);
                 Assert.Equal(100, next.fund);
-                Assert.Equal(2, (int)Get(Action(h), "round"));
+                Assert.Equal(2, (int)GameHarness.Field(Action(h), "round"));
             }
         }
 
@@ -332,7 +325,7 @@ namespace VelvoTix.Tests
                     Assert.Equal(20, h.Game.completeRateP1);
                     Assert.Equal(0, h.Game.completeRateCPU);
                     h.Seconds(2.5);
-                    Assert.False((bool)Get(Screen(h, "Summary"), "retryStart"));
+                    Assert.False((bool)GameHarness.Field(Screen(h, "Summary"), "retryStart"));
                     h.Press(VirtualPad.Start);
                     Assert.Equal(States.ChooseMap, State);
                     Assert.Equal(2, h.Game.level);
@@ -380,11 +373,11 @@ namespace VelvoTix.Tests
                 {
                     add.Invoke(weapon, new object[] { loop[i], Vector2.Zero });
                     ((Sprite)weapon).Update(new GameTime());
-                    closed = (bool)Get(weapon, "IsCircleComplete") ? i : -1;
+                    closed = (bool)GameHarness.Field(weapon, "IsCircleComplete") ? i : -1;
                 }
                 Assert.InRange(closed, 60, 66);
-                Assert.Equal(0, (int)Get(weapon, "StartNode"));
-                Assert.Equal(closed + 1, (int)Get(weapon, "EndNode"));
+                Assert.Equal(0, (int)GameHarness.Field(weapon, "StartNode"));
+                Assert.Equal(closed + 1, (int)GameHarness.Field(weapon, "EndNode"));
                 Assert.True(planet.CheckIfConquered(loop, 0, closed + 1, true));
 
                 // Outside the orbit ring, or a loop beside the planet, takes nothing.
@@ -399,7 +392,7 @@ namespace VelvoTix.Tests
                     add.Invoke(weapon, new object[] { new Vector2(i * 30, 0), Vector2.Zero });
                 }
                 ((Sprite)weapon).Update(new GameTime());
-                Assert.Empty((List<Vector2>)Get(weapon, "trace"));
+                Assert.Empty((List<Vector2>)GameHarness.Field(weapon, "trace"));
             }
         }
 
@@ -459,7 +452,7 @@ namespace VelvoTix.Tests
                 EndRound(h, States.StrategyPart);
                 h.Seconds(0.3);
                 object shop = Screen(h, "StrategyPart");
-                Player p = (Player)Get(shop, "play");
+                Player p = (Player)GameHarness.Field(shop, "play");
                 Sprite planet = Assert.Single(p.ConqPlanets);
 
                 // Speed and power bought in an earlier visit: 999 cash buys neither speed (1000)
@@ -469,7 +462,7 @@ namespace VelvoTix.Tests
                 p.PowerUpRange = 350;
                 p.fund = 999;
                 h.Press(VirtualPad.A);
-                Assert.False((bool)Get(shop, "noMoney"));    // "not enough money"
+                Assert.False((bool)GameHarness.Field(shop, "noMoney"));    // "not enough money"
                 h.Press(VirtualPad.B);
                 h.Press(VirtualPad.Right);
                 h.Press(VirtualPad.A);
@@ -537,7 +530,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.Left);
                 h.Press(VirtualPad.A);
-                Assert.False((bool)Get(shop, "noMoney"));
+                Assert.False((bool)GameHarness.Field(shop, "noMoney"));
                 Assert.Equal(Player.ArtOfWeapon.Beam, p.weaponKind);
 
                 // Start leaves the shop; the next round has the satellites and the smaller orbit.
@@ -586,7 +579,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.Start);
                 Assert.Equal(States.Summary, State);
                 h.Seconds(2);
-                Assert.True((bool)Get(Screen(h, "Summary"), "retryStart"));
+                Assert.True((bool)GameHarness.Field(Screen(h, "Summary"), "retryStart"));
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.Startscreen, State);
                 Assert.Equal(3, h.Game.level);

@@ -171,9 +171,12 @@ namespace VelvoTix.Tests
             Press(VirtualPad.Start);
         }
 
+        /// <summary>A field, or else a property, of any visibility.</summary>
         public static object Field(object target, string name)
         {
-            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+            const BindingFlags any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            FieldInfo field = target.GetType().GetField(name, any);
+            return field != null ? field.GetValue(target) : target.GetType().GetProperty(name, any).GetValue(target);
         }
 
         public static void SetField(object target, string name, object value)
