@@ -23,9 +23,6 @@ namespace VelvoTix.Tests
 
         static States State { get { return GameStatesManager.ActState; } }
 
-        static readonly MethodInfo runQueued = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
-            .GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
-
         static object Screen(GameHarness h, string name) { return h.Game.Components.First(c => c.GetType().Name == name); }
         static ActionPart Action(GameHarness h) { return h.Game.Components.OfType<ActionPart>().Single(); }
         static List<Sprite> Objects(GameHarness h) { return ((GameObjectsContainer)GameHarness.Field(Action(h), "objects")).GetObjects(); }
@@ -51,7 +48,7 @@ namespace VelvoTix.Tests
             Assert.True(h.Until(() =>
             {
                 Stopwatch t = Stopwatch.StartNew();
-                while (!h.Game.allComponentsLoaded && t.ElapsedMilliseconds < 30) { runQueued.Invoke(null, null); }
+                while (!h.Game.allComponentsLoaded && t.ElapsedMilliseconds < 30) { h.RunQueued(); }
                 return State == States.ActionPart;
             }, 30));
         }

@@ -125,6 +125,12 @@ namespace VelvoTix.Tests
                 draw.Invoke(Game, new object[] { time });
                 endDraw.Invoke(Game, null);
             }
+            RunQueued();
+        }
+
+        /// <summary>Works off what other threads queued for the game's thread.</summary>
+        public void RunQueued()
+        {
             runQueued.Invoke(null, null);
         }
 
