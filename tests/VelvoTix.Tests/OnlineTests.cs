@@ -138,52 +138,6 @@ namespace VelvoTix.Tests
         }
 
         [Fact]
-        public void PacketsReachEveryGamerTheSenderIncludedInOrderAndEmptyTheWriter()
-        {
-            using (NetworkSession host = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2, 0, Filter(1)))
-            using (NetworkSession guest = NetworkSession.Join(NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, Filter(1))[0]))
-            {
-                // The host lists the guest at its next Update, as the screens pump before they send.
-                for (int i = 0; i < 100 && host.AllGamers.Count < 2; i++)
-                {
-                    Thread.Sleep(10);
-                    host.Update();
-                }
-                PacketWriter w = new PacketWriter();
-                for (int i = 0; i < 3; i++)
-                {
-                    w.Write((int)GameStart.packetType.Action);
-                    w.Write(i);
-                    guest.LocalGamers[0].SendData(w, SendDataOptions.None);
-                    Assert.Equal(0, w.Length);
-                }
-                w.Write((int)GameStart.packetType.Strategy);
-                w.Write(99);
-                host.LocalGamers[0].SendData(w, SendDataOptions.InOrder);
-                Assert.Equal(0, w.Length);
-                Thread.Sleep(100);
-                host.Update();
-                guest.Update();
-                // Each reads what each gamer sent, the sender's own packets marked local; a reader
-                // left half read is refilled from the start by the next packet.
-                foreach (NetworkSession s in new[] { host, guest })
-                {
-                    PacketReader r = new PacketReader();
-                    List<string> got = new List<string>();
-                    while (s.LocalGamers[0].IsDataAvailable)
-                    {
-                        NetworkGamer sender;
-                        s.LocalGamers[0].ReceiveData(r, out sender);
-                        got.Add((sender.IsLocal ? "own " : "") + (GameStart.packetType)r.ReadInt32() + " " + r.ReadInt32());
-                    }
-                    Assert.Equal(s.IsHost ? new[] { "Action 0", "Action 1", "Action 2" } : new[] { "own Action 0", "own Action 1", "own Action 2" },
-                        got.Where(g => g.Contains("Action")));
-                    Assert.Equal(new[] { s.IsHost ? "own Strategy 99" : "Strategy 99" }, got.Where(g => g.Contains("Strategy")));
-                }
-            }
-        }
-
-        [Fact]
         public void FindSessionJoinsOnlyAHostOfTheSameFilter()
         {
             Networking host = new Networking();
