@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Input;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public enum GamerPresenceMode { AtMenu, AtTitleScreen, AtEvent, CoOpLevel, DifficultyMedium, InCombat, WatchingCredits }
+    public enum GamerPresenceMode { AtMenu, AtTitleScreen, AtEvent, CoOpLevel, DifficultyMedium, TutorialMode, WatchingCredits }
 
     public class GamerPresence
     {

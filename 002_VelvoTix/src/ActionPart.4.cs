@@ -88,9 +88,9 @@ namespace VelvoTix
             gs.netGame.packetWriter.Write(killedSatPlanet);
             killedSatPlanet = Vector2.Zero;
             gs.netGame.packetWriter.Write(iamReady);
-            // InOrder keeps packets in sequence, so the one-shot flags are applied in the order
-            // they were raised on the sending side.
-            gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, SendDataOptions.InOrder);
+            // ReliableInOrder keeps packets in sequence and resends lost ones, so the one-shot flags
+            // arrive, in the order they were raised on the sending side.
+            gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, SendDataOptions.ReliableInOrder);
         }
 
         /// <summary>
@@ -292,9 +292,9 @@ namespace VelvoTix
             {
                 v = new Vector2((float)gs.ChosenMap.xr / (float)2, (float)gs.ChosenMap.yu - (float)20);
                 spr.position = v;
-                // hoveDir is set to the start position here, while MovePlayer drifts along hoveDir
-                // as a direction, so the first coasting step uses this vector.
-                spr.hoveDir = v;
+                // MovePlayer drifts along hoveDir as a direction, so the first coasting step
+                // follows the heading the sprite starts with.
+                spr.hoveDir = spr.direction;
             }
             else if (pos == GameStart.StartPunkt.oben)
             {
@@ -304,7 +304,7 @@ namespace VelvoTix
                 MoveSprite m = new MoveSprite(spr.direction, v);
                 spr.rotation = m.RotateMe(true, 180, 0);
                 spr.direction = m.getDirection();
-                spr.hoveDir = v;
+                spr.hoveDir = spr.direction;
             }
             else if (pos == GameStart.StartPunkt.links)
             {
@@ -314,7 +314,7 @@ namespace VelvoTix
                 MoveSprite m = new MoveSprite(spr.direction, v);
                 spr.rotation = m.RotateMe(true, 90, 0);
                 spr.direction = m.getDirection();
-                spr.hoveDir = v;
+                spr.hoveDir = spr.direction;
             }
             else if (pos == GameStart.StartPunkt.rechts)
             {
@@ -323,7 +323,7 @@ namespace VelvoTix
                 MoveSprite m = new MoveSprite(spr.direction, v);
                 spr.rotation = m.RotateMe(true, 270, 0);
                 spr.direction = m.getDirection();
-                spr.hoveDir = v;
+                spr.hoveDir = spr.direction;
             }
         }
 

@@ -64,6 +64,8 @@ namespace VelvoTix
                 elaspedTime += (float)gt.ElapsedGameTime.TotalSeconds;
                 if (elaspedTime >= SwitchTime)
                 {
+                    // A loop starts over only after its last frame has been shown.
+                    bool wasLast = rows - 1 == actRow && cols - 1 == actCol;
                     if (actRow < this.rows - 1)
                     {
                         actRow++; 
@@ -74,7 +76,7 @@ namespace VelvoTix
                         actCol++;
                     }
                     //bei loop = false, letzer Sprite, bleibt stehen
-                    if (rows -1 == actRow && cols - 1 == actCol && IsLoop)
+                    if (wasLast && IsLoop)
                     {
                         actRow = 0;
                         actCol = 0;

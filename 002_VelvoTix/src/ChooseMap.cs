@@ -559,7 +559,9 @@ namespace VelvoTix
                     // Host branch. It is the only side that reads the pad in network play.
                     if (!waitMess)
                     {
-                        HandleInput(ref elapsedTime);
+                        // The cursor stays on the chosen map while its 3-second send window runs.
+                        if (gs.elapsedOnline == 0)
+                            HandleInput(ref elapsedTime);
                         // Pressing A starts a 3-second send window by making gs.elapsedOnline
                         // non-zero.
                         if ((GamePad.GetState(gs.controllingPlayer).Buttons.A == ButtonState.Pressed) && elapsedTime > 0.3f)
@@ -707,6 +709,7 @@ namespace VelvoTix
                     if ((GamePad.GetState(gs.controllingPlayer).Buttons.A == ButtonState.Pressed) && elapsedTime > 0.3f)
                     {
                         MapIsChosen();
+                        elapsedTime = 0f;
                         if (gs.FX)
                         {
                             gs.sBank.PlayCue("submit");

@@ -179,7 +179,7 @@ namespace VelvoTix
         void HandleInput(ref GameStart.StartPunkt sp1, ref GameStart.StartPunkt sp2, bool check)
         {
             // Move the sprite around.
-            if (GamePad.GetState(gs.controllingPlayer).DPad.Down == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.Y < 0 && elapsedTime > 0.3f)
+            if ((GamePad.GetState(gs.controllingPlayer).DPad.Down == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.Y < 0) && elapsedTime > 0.3f)
             {
                 // The cursor sound is tied to the button or stick being pushed, not to sp1
                 // changing, so it also plays when the move is refused.
@@ -202,7 +202,7 @@ namespace VelvoTix
                     }
                 }
             }
-            else if (GamePad.GetState(gs.controllingPlayer).DPad.Up == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.Y > 0 && elapsedTime > 0.3f)
+            else if ((GamePad.GetState(gs.controllingPlayer).DPad.Up == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.Y > 0) && elapsedTime > 0.3f)
             {
                 makeMove = true;
                 if (check)
@@ -222,7 +222,7 @@ namespace VelvoTix
                         elapsedTime = 0f;
                     }
             }
-            else if (GamePad.GetState(gs.controllingPlayer).DPad.Right == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.X > 0 && elapsedTime > 0.3f)
+            else if ((GamePad.GetState(gs.controllingPlayer).DPad.Right == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.X > 0) && elapsedTime > 0.3f)
             {
                 makeMove = true;
 
@@ -244,7 +244,7 @@ namespace VelvoTix
                     }
                 }
             }
-            else if (GamePad.GetState(gs.controllingPlayer).DPad.Left == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.X < 0 && elapsedTime > 0.3f)
+            else if ((GamePad.GetState(gs.controllingPlayer).DPad.Left == ButtonState.Pressed || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.X < 0) && elapsedTime > 0.3f)
             {
                 makeMove = true;
                 if (check)
@@ -430,9 +430,10 @@ namespace VelvoTix
                                             gs.netGame.packetWriter.Write(chosenFinish);
                                             gs.netGame.packetWriter.Write(startPosMP);
 
-                                            // InOrder keeps this packet behind any earlier ones,
-                                            // so the guest reads the host's choice in sequence.
-                                            gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, SendDataOptions.InOrder);
+                                            // ReliableInOrder keeps this packet behind any earlier
+                                            // ones and resends it if lost, so the guest reads the
+                                            // host's only choice packet in sequence.
+                                            gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, SendDataOptions.ReliableInOrder);
                                             gs.netGame.UpdateNetwork();
                                         }
                                         else
@@ -586,7 +587,7 @@ namespace VelvoTix
                                             gs.netGame.packetWriter.Write(goNextStep);
                                             gs.netGame.packetWriter.Write(startPosMP);
 
-                                            gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, SendDataOptions.InOrder);
+                                            gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, SendDataOptions.ReliableInOrder);
                                             gs.netGame.UpdateNetwork();
                                             // seltsamer cache, der jedes mal geleert werden muss, weil ansonsten player2 packets bekommt die er nicht benötigt und
                                             // die ab → Absturz

@@ -46,7 +46,8 @@ namespace VelvoTix
                                 // without a hit.
                                 if (!(item.typ == Sprite.GameObjectType.Competitor && item.planetConquering && item2.typ == Sprite.GameObjectType.Planet))
                                 {
-                                    if (item2.alive)
+                                    // An item killed by an earlier candidate hits nothing more.
+                                    if (item2.alive && item.alive)
                                     {
                                         // The cheap rectangle overlap is tested first, and the
                                         // per-pixel pass runs only when it succeeds.

@@ -44,9 +44,9 @@ namespace VelvoTix
                 // Subtracting one second instead of zeroing keeps the overshoot, so the one-second
                 // windows don't drift.
                 elapsed--;
-                // The frame that closes a window is not counted, so 60 draws in a second show
-                // 59.00.
-                frameRate = frames;
+                // The frame that closes a window is counted too, so 60 draws in a second show
+                // 60.00.
+                frameRate = frames + 1;
                 frames = 0;
             }
             else

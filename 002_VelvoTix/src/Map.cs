@@ -18,16 +18,16 @@ namespace VelvoTix
         }
 
         /// <summary>
-        /// Height takes xr and Width takes yu, so the rectangle spans from the origin to those
-        /// edges, with the axes crossed.
+        /// Width takes xr and Height takes yu, so the rectangle spans from the origin to those
+        /// edges.
         /// </summary>
         public void CreateRectangle()
         {
             MapSize = new Rectangle();
             MapSize.X = 0;          
             MapSize.Y = 0;          
-            MapSize.Height = (int)xr;    
-            MapSize.Width = (int)yu; 
+            MapSize.Width = (int)xr;    
+            MapSize.Height = (int)yu; 
         }
     }
 }

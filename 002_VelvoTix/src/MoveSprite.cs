@@ -85,8 +85,7 @@ namespace VelvoTix
             {
                 Vector2 v2 = new Vector2();
                 // Strict inequalities: a position on the boundary or outside it is returned
-                // unchanged and blnHitBounds stays true, so such an object freezes instead of
-                // dying.
+                // unchanged and flagged like a refused step.
                 if (pos.X > map.xl && pos.X < map.xr && pos.Y > map.yo && pos.Y < map.yu)
                 {
                     v2 = pos + dir * unit;
@@ -101,6 +100,10 @@ namespace VelvoTix
                         position = pos;
                         blnHitBounds = false;
                     }
+                }
+                else
+                {
+                    blnHitBounds = false;
                 }
             }
             else

@@ -530,6 +530,7 @@ namespace VelvoTix
                             (elapsedTime > 0.2f))
                         {
                             Guide.ShowFriends(gs.controllingPlayer);
+                            elapsedTime = 0f;
                         }
                         else if ((GamePad.GetState(gs.controllingPlayer).Buttons.B == ButtonState.Pressed)
                             && (elapsedTime > 0.2f) && iamReady == true)

@@ -41,7 +41,10 @@ namespace VelvoTix
             session.GameStarted += OnGameStarted;
             session.GameEnded += OnGameEnded;
 
-            // Sets up the event handler which is called when an invitation is accepted.
+            // Sets up the event handler which is called when an invitation is accepted, once per
+            // instance however many sessions it creates or joins.
+            NetworkSession.InviteAccepted -=
+                new EventHandler<Microsoft.Xna.Framework.GamerServices.InviteAcceptedEventArgs>(NetworkSession_InviteAccepted);
             NetworkSession.InviteAccepted +=
                 new EventHandler<Microsoft.Xna.Framework.GamerServices.InviteAcceptedEventArgs>(NetworkSession_InviteAccepted);
         }
@@ -158,14 +161,11 @@ namespace VelvoTix
                     session = null;
                     bool weAreIn = false;
                     // Busy-waits on the calling thread until the quality-of-service data is
-                    // available and the round trip is at least 3 ms. The game freezes during the
-                    // wait.
+                    // available, however short the round trip. The game freezes during the wait.
                     do
                     {
                         /* no lag */
-                    } while (!available.QualityOfService.IsAvailable ||
-                        !(available.QualityOfService.AverageRoundtripTime >=
-                        new TimeSpan(0, 0, 0, 0, 3)));
+                    } while (!available.QualityOfService.IsAvailable);
                     // The first session found is joined. The loop always breaks after that join.
                     session = NetworkSession.Join(available);
                     //EventHandler hinzufügen für Funktionalität

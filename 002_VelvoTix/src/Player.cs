@@ -199,6 +199,7 @@ namespace VelvoTix
             else if (PowerUpRange == 450)
             {
                 PowerUpRange = 350;
+                PowerUpFrequence = 0.5f;
                 fund += 1500;
             }
             else if (PowerUpRange == 350)

@@ -183,6 +183,7 @@ namespace VelvoTix
                 VecArrR1 = MoveBackTexturesOnY(MoveY, VecArrR1, VecArrR2[0].Y);
                 // Runs after row 1 has moved.
                 VecArrR2 = MoveBackTexturesOnY(MoveY, VecArrR2, VecArrR1[0].Y);
+                GetVecJokerY();
             }
 
             #endregion

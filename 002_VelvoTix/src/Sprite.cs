@@ -326,10 +326,10 @@ namespace VelvoTix
                           {
                               sb.Draw(texture, drawPos, anim.GetAnimation(gt), tint, rotation, origin, scale, SpriteEffects.None, 1.0f);
                           }
-                          // elapsedRespawnDraw is never reset here, so after the first 0.2 s
-                          // visibility toggles every frame.
+                          // Visibility toggles every 0.2 s.
                           if (elapsedRespawnDraw > 0.2f)
                           {
+                              elapsedRespawnDraw = 0f;
                               if (respawnShow)
                                  respawnShow = false;
                               else

@@ -162,7 +162,7 @@ namespace VelvoTix
                                 // cannot take over.
                                 break;
                             }
-                            else //Forces user to sign in on the Xbox
+                            else if (!Guide.IsVisible) //Forces user to sign in on the Xbox
                             {
                                 // Opens the sign-in guide for one pane, without requiring an
                                 // online profile. The loop keeps polling in later frames until a

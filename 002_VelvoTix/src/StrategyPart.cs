@@ -601,8 +601,9 @@ namespace VelvoTix
 
         /// <summary>
         /// With 1200 or more, the rival buys the larger step: orbit shrinks by 10 for 1200.
-        /// Otherwise it buys the smaller step: orbit shrinks by 5 for 500. The same flag can be set
-        /// again and shrink the orbit again, because neither flag is checked here.
+        /// Otherwise, with 500 or more, it buys the smaller step: orbit shrinks by 5 for 500. The
+        /// same flag can be set again and shrink the orbit again, because neither flag is checked
+        /// here.
         /// </summary>
         void UpgradePlanetOrbit(int planetPos, Competitors comp)
         {
@@ -612,7 +613,7 @@ namespace VelvoTix
                 comp.ConqPlanets[planetPos].orbit = comp.ConqPlanets[planetPos].orbit - 10;
                 comp.fund -= 1200;
             }
-            else if (comp.fund < 1200)
+            else if (comp.fund >= 500)
             {
                 comp.ConqPlanets[planetPos].smallOrbit = true;
                 comp.ConqPlanets[planetPos].orbit = comp.ConqPlanets[planetPos].orbit - 5;
@@ -628,7 +629,9 @@ namespace VelvoTix
                 // music and UI, and Initialize at the end resets the round state.
                 if (GameStatesManager.IsStateChanged)
                 {
-                    // A new handler is attached on every entry to this state.
+                    // The handler is attached once per Networking instance, however often the
+                    // state is entered.
+                    gs.netGame.SessionEnded -= new EventHandler<NetworkSessionEndedEventArgs>(netGame_SessionEnded);
                     gs.netGame.SessionEnded += new EventHandler<NetworkSessionEndedEventArgs>(netGame_SessionEnded);
                     play = gs.playe;
                     MakeMiniMap();
@@ -911,8 +914,9 @@ namespace VelvoTix
                         {
                             int rangeBefore = play.PowerUpRange;
                             noMoney = play.PowerUp(true);
-                            // One-shot flag. WriteNetworkData sends it once and then clears it.
-                            powerUpOnline = true;
+                            // One-shot flag, raised only when the purchase went through.
+                            // WriteNetworkData sends it once and then clears it.
+                            powerUpOnline = play.PowerUpRange != rangeBefore;
                             if (play.PowerUpRange != rangeBefore)
                                 powerUpDone++;
                             controlElapsed = 0;
@@ -993,7 +997,7 @@ namespace VelvoTix
                                     noMoney = play.BuyShield(gs.tex_rocket2_w_shield, true);
                             }
                             controlElapsed = 0;
-                            shieldDone = true;
+                            shieldDone = play.shield;
 
                             
                             makeSubmit = true;
@@ -1890,14 +1894,12 @@ namespace VelvoTix
                             }
 
 
-                            // A planet index of 0 is never shrunk from the network, even when the
-                            // flag is set.
-                            if (gs.netGame.packetReader.ReadBoolean() && planet_counter2 != 0 && planetInRange)
+                            if (gs.netGame.packetReader.ReadBoolean() && planetInRange)
                             {
                                 play2.ConqPlanets[planet_counter2].orbit = play2.ConqPlanets[planet_counter2].orbit - 5;
                                 play2.ConqPlanets[planet_counter2].smallOrbit = true;
                             }
-                            if (gs.netGame.packetReader.ReadBoolean() && planet_counter2 != 0 && planetInRange)
+                            if (gs.netGame.packetReader.ReadBoolean() && planetInRange)
                             {
                                 play2.ConqPlanets[planet_counter2].orbit = play2.ConqPlanets[planet_counter2].orbit - 10;
                                 play2.ConqPlanets[planet_counter2].smallerOrbit = true;

@@ -399,7 +399,8 @@ namespace VelvoTix
                     if (opponentReady && iamReady)
                         
                     {
-                        if (rematchYou && rematchMe)
+                        // A peer that left in this frame ends the game even after YES on both sides.
+                        if (rematchYou && rematchMe && gs.netGame.session != null)
                         {
                             GameStatesManager.ActState = GameStatesManager.GameStates.ChooseMap;
                             GameStatesManager.IsStateChanged = true;
@@ -428,10 +429,10 @@ namespace VelvoTix
                 elapsedRotation += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
                 // elapsedRotation is never reset, so after the first 0.2 seconds rotate grows by
-                // 0.1 radians every frame.
+                // 0.1 radians every frame, starting over from 0 once it reaches 1.
                 if (elapsedRotation > 0.2f)
                 {
-                    if (rotate == 1.0f)
+                    if (rotate >= 1.0f)
                         rotate = 0;
                     rotate += 0.1f;
                 }

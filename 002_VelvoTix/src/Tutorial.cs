@@ -54,7 +54,7 @@ namespace VelvoTix
             {
                 // Runs on every screen entry because Update and Draw call Initialize again;
                 // skipped when no gamer is signed in.
-                gs.gamer.Presence.PresenceMode = GamerPresenceMode.InCombat;
+                gs.gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode;
             }  
         }
 
@@ -198,8 +198,9 @@ namespace VelvoTix
 
             if (GameStatesManager.IsStateChanged)
             {
-                // Fallback for a Draw before any Update in the new state; tex_chosen is not set
-                // here, so it keeps whatever the last Update left.
+                // Fallback for a Draw before any Update in the new state; like Update it starts on
+                // page 1.
+                tex_chosen = tex_pag1;
                 drawStr = new UIHelper(gs.font, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height);
                 this.Initialize();
                 GameStatesManager.IsStateChanged = false;

@@ -79,8 +79,8 @@ namespace VelvoTix
 
             for (int i = border.Width; i < texHor.Width - 2; i += border.Width)
             {
-                // The top row is placed texHor.Height + 4 px above the offset start.
-                sb.Draw(border, new Vector2(newPos.X + i, newPos.Y - texHor.Height - 4), Color.White);
+                // The bottom row is placed texHor.Height - 4 px below the offset start.
+                sb.Draw(border, new Vector2(newPos.X + i, newPos.Y + texHor.Height - 4), Color.White);
             }
 
             // Steps by border.Height but starts at border.Width, so a non-square border tile
@@ -118,9 +118,8 @@ namespace VelvoTix
 
             for (int i = texHor.Width; i <= w; i += texHor.Width)
             {
-                // The bottom row is offset by h - texHor.Width, which is correct only for square
-                // tiles.
-                sb.Draw(texHor, new Vector2(newPos.X + i, newPos.Y + h - texHor.Width), Color.White);
+                // The bottom row is offset by h - texHor.Height, so it ends on the bottom edge.
+                sb.Draw(texHor, new Vector2(newPos.X + i, newPos.Y + h - texHor.Height), Color.White);
             }
 
             for (int i = texVert.Width; i <= h - texVert.Width; i += texVert.Height)

@@ -146,7 +146,15 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.Equal(States.ChooseStartPosition, State);
                 Assert.Equal(GameStart.StartPunkt.unten, h.Game.startPointPlayer);
-                h.Press(VirtualPad.Left);
+                // The D-pad waits out the same 0.3 s after a move as the stick: Up right after Left
+                // is refused.
+                VirtualPad.Button(VirtualPad.Left, true);
+                h.Frame();
+                VirtualPad.Button(VirtualPad.Left, false);
+                VirtualPad.Button(VirtualPad.Up, true);
+                h.Frame();
+                VirtualPad.Button(VirtualPad.Up, false);
+                h.Frames(10);
                 Assert.Equal(GameStart.StartPunkt.links, h.Game.startPointPlayer);
                 h.Press(VirtualPad.B);
                 Assert.Equal(States.ChooseMap, State);
@@ -159,7 +167,8 @@ namespace VelvoTix.Tests
                 Assert.Equal(States.Loading, State);
                 Assert.True(h.Game.newGame);
                 Loaded(h);
-                Assert.Equal(new Vector2(2000, 20), Action(h).player.position);
+                Assert.Equal(2000, Action(h).player.position.X);
+                Assert.InRange(Action(h).player.position.Y, 20, 30);     // coasting down from 20
             }
         }
 
@@ -174,7 +183,12 @@ namespace VelvoTix.Tests
                 Assert.Contains(h.Game.Components, c => c.GetType().Name == "StrategyPart");
                 ActionPart a = Action(h);
                 Player p = a.player;
-                Assert.Equal(new Vector2(2000, 3980), p.position);
+                // Without thrust the ship coasts along its heading (up) at a quarter of its speed.
+                Vector2 start = p.position;
+                Assert.Equal(2000, start.X);
+                Assert.InRange(start.Y, 3970, 3980);
+                h.Frames(4);
+                Assert.Equal(start + new Vector2(0, -p.speed), p.position);
                 Assert.InRange(Time(h).TotalSeconds, 99, 100);
 
                 VirtualPad.Axis(VirtualPad.RT, Full);
@@ -390,6 +404,7 @@ namespace VelvoTix.Tests
                 }
                 ((Sprite)weapon).Update(new GameTime());
                 Assert.Empty((List<Vector2>)GameHarness.Field(weapon, "trace"));
+                ((Sprite)weapon).Update(new GameTime());        // the next frame looks in the empty trace
             }
         }
 
@@ -401,7 +416,8 @@ namespace VelvoTix.Tests
                 ToRound(h);
                 Player p = Action(h).player;
                 // An alien straight ahead is shot; once it has burnt out the player gets its value
-                // and it starts again from its start point.
+                // and it starts again from its start point. The gun is ready after half a second.
+                h.Seconds(0.6);
                 Sprite alien = Objects(h).First(s => s.typ == Sprite.GameObjectType.Alien);
                 alien.position = p.position + new Vector2(0, -130);
                 VirtualPad.Button(VirtualPad.A, true);
@@ -432,10 +448,17 @@ namespace VelvoTix.Tests
                 h.Frames(2);
                 Assert.False(p.alive);
                 Assert.Equal(rock.GameObjectsID, p.KillerID);
-                Assert.True(h.Until(() => p.position == new Vector2(2000, 3980), 4));
+                // Back at its edge it coasts up along its heading.
+                Assert.True(h.Until(() => p.position.X == 2000 && p.position.Y > 3960, 4));
                 Assert.Contains(p, Objects(h));
                 Assert.False(p.alive);
                 Assert.True(h.Until(() => p.alive, 4));
+
+                // An asteroid on the map's edge is out of bounds like one stepping over it.
+                rock = Objects(h).First(s => s.typ == Sprite.GameObjectType.Asteroid && s.alive);
+                rock.position = new Vector2(0, 500);
+                h.Frame();
+                Assert.False(rock.alive);
             }
         }
 
@@ -463,6 +486,7 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.B);
                 h.Press(VirtualPad.Right);
                 h.Press(VirtualPad.A);
+                Assert.False((bool)GameHarness.Field(shop, "powerUpOnline"));  // nothing to tell the other side
                 h.Press(VirtualPad.B);
                 Assert.Equal(8.0f, p.speed);
                 Assert.Equal(350, p.PowerUpRange);
@@ -529,6 +553,22 @@ namespace VelvoTix.Tests
                 h.Press(VirtualPad.A);
                 Assert.False((bool)GameHarness.Field(shop, "noMoney"));
                 Assert.Equal(Player.ArtOfWeapon.Beam, p.weaponKind);
+
+                // The rival buys the smaller orbit (500) only with the money for it.
+                Competitors rival = h.Game.comp1;
+                Planet other = new Planet(new Vector2(600, 600), planet.texture.Width, planet.texture.Height, planet.texture, planet.texture, 160, Color.White, 600, new RenbeRen.Map(), 30, 99);
+                rival.ConqPlanets.Add(other);
+                MethodInfo orbit = shop.GetType().GetMethod("UpgradePlanetOrbit", BindingFlags.NonPublic | BindingFlags.Instance);
+                object[] args = { rival.ConqPlanets.Count - 1, rival };
+                rival.fund = 499;
+                orbit.Invoke(shop, args);
+                Assert.Equal(499, rival.fund);
+                Assert.False(other.smallOrbit);
+                rival.fund = 500;
+                orbit.Invoke(shop, args);
+                Assert.Equal(0, rival.fund);
+                Assert.True(other.smallOrbit);
+                rival.ConqPlanets.Remove(other);
 
                 // Start leaves the shop; the next round has the satellites and the smaller orbit.
                 h.Press(VirtualPad.B);

@@ -216,9 +216,9 @@ namespace VelvoTix.Tests
             };
         }
 
-        /// <summary>The shop's packet as StrategyPart writes it: weapon, satellite, planet, shield,
-        /// two orbit steps, power up, power down, ready.</summary>
-        static Action<PacketWriter> Shop(bool shield, bool ready)
+        /// <summary>The shop's packet as StrategyPart writes it: weapon, satellite, planet (the first),
+        /// shield, two orbit steps, power up, power down, ready.</summary>
+        static Action<PacketWriter> Shop(bool shield, bool smallOrbit, bool ready)
         {
             return w =>
             {
@@ -227,7 +227,7 @@ namespace VelvoTix.Tests
                 w.Write(0);
                 w.Write(0);
                 w.Write(shield);
-                w.Write(false);
+                w.Write(smallOrbit);
                 w.Write(false);
                 w.Write(false);
                 w.Write(false);
@@ -273,6 +273,7 @@ namespace VelvoTix.Tests
                         h.Press(VirtualPad.Right);
                         h.Press(VirtualPad.A);
                         Assert.Equal("Bromo", h.Game.ChosenMap.name);
+                        h.Press(VirtualPad.Left);        // the cursor stays while the choice is sent
                         Assert.True(Play(h, guest, () => State == States.ChooseStartPosition, 4));
                         BinaryReader map = guest.Last(GameStart.packetType.ChooseMap);
                         Assert.False(map.ReadBoolean());
@@ -311,9 +312,13 @@ namespace VelvoTix.Tests
                         h.Frames(2);
                         GameHarness.SetField(action, "elapsedEndRound", 6.9f);
                         Assert.True(Play(h, guest, () => State == States.StrategyPart, 15, Round(at, false, Vector2.Zero, true)));
-                        Assert.True(Play(h, guest, () => h.Game.playe2.shield, 1, Shop(true, false)));
+                        Assert.True(Play(h, guest, () => h.Game.playe2.shield, 1, Shop(true, false, false)));
+                        // The other side's smaller orbit for its first planet shrinks it here too.
+                        int orbit = planet.orbit;
+                        guest.Send(Shop(true, true, false));
+                        Assert.True(Play(h, guest, () => planet.orbit == orbit - 5, 1));
                         VirtualPad.Button(VirtualPad.Start, true);
-                        Assert.True(Play(h, guest, () => State == States.ActionPart, 1, Shop(true, true)));
+                        Assert.True(Play(h, guest, () => State == States.ActionPart, 1, Shop(true, false, true)));
                         VirtualPad.Button(VirtualPad.Start, false);
                         Assert.Equal(2, h.Game.round);
 

@@ -138,8 +138,15 @@ namespace VelvoTix.Tests
                 }
                 h.Press(VirtualPad.A);
                 Assert.Equal("Page1", GameHarness.Field(tutorial, "page").ToString());
+                h.Press(VirtualPad.A);
                 h.Press(VirtualPad.B);
                 Assert.Equal(States.Startscreen, State);
+
+                // Entered after its own Update ran in that frame, Draw sets it up: page 1 again.
+                GameStatesManager.ActState = States.Tutorial;
+                GameStatesManager.IsStateChanged = true;
+                ((DrawableGameComponent)tutorial).Draw(new GameTime());
+                Assert.Same(GameHarness.Field(tutorial, "tex_pag1"), GameHarness.Field(tutorial, "tex_chosen"));
             }
         }
 
