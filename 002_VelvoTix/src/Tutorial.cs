@@ -48,6 +48,9 @@ namespace VelvoTix
             elapsedTime = 0.0f;
 
             base.Initialize();
+            // Set after base.Initialize, which loads the pages on the first call; the page shown
+            // goes back to page 1 with the page number, whichever of Update and Draw enters.
+            tex_chosen = tex_pag1;
 
             // don't forget to reset the presence mode of the gamer
             if (gs.gamer != null)
@@ -198,9 +201,7 @@ namespace VelvoTix
 
             if (GameStatesManager.IsStateChanged)
             {
-                // Fallback for a Draw before any Update in the new state; like Update it starts on
-                // page 1.
-                tex_chosen = tex_pag1;
+                // Fallback for a Draw before any Update in the new state.
                 drawStr = new UIHelper(gs.font, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height);
                 this.Initialize();
                 GameStatesManager.IsStateChanged = false;
