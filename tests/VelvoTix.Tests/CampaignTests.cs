@@ -13,7 +13,7 @@ using States = VelvoTix.GameStatesManager.GameStates;
 namespace VelvoTix.Tests
 {
     /// <summary>
-    /// Jobs 5-8: map choice, start position, the action round, pause, the shop and the summary,
+    /// Map choice, start position, the action round, pause, the shop and the summary,
     /// then the rules they rest on. The pad is driven as a player drives it.
     /// </summary>
     public class CampaignTests

@@ -11,7 +11,7 @@ using States = VelvoTix.GameStatesManager.GameStates;
 
 namespace VelvoTix.Tests
 {
-    /// <summary>Job 9: online play, against the session stand-in on a port of the tests' own.</summary>
+    /// <summary>Online play, against the session stand-in on a port of the tests' own.</summary>
     public class OnlineTests
     {
         static States State { get { return GameStatesManager.ActState; } }

@@ -10,7 +10,7 @@ using States = VelvoTix.GameStatesManager.GameStates;
 
 namespace VelvoTix.Tests
 {
-    /// <summary>Jobs 1-4: start, title menu and exit, options, tutorial and credits.</summary>
+    /// <summary>Start, title menu and exit, options, tutorial and credits.</summary>
     public class TitleTests
     {
         static States State { get { return GameStatesManager.ActState; } }
