@@ -26,8 +26,8 @@ namespace VelvoTix
         public List<Vector2> VecArrR1 = new List<Vector2>(3);
         public List<Vector2> VecArrR2 = new List<Vector2>(3);
         public List<Vector2> VecArrJokerY = new List<Vector2>(3);
-        public List<Texture2D> TexturioR1 = new List<Texture2D>(3);
-        public List<Texture2D> TexturioR2 = new List<Texture2D>(3);
+        public List<Texture2D> TexturesR1 = new List<Texture2D>(3);
+        public List<Texture2D> TexturesR2 = new List<Texture2D>(3);
         private float MaxX;
         private float MinX;
         private float MaxY;
@@ -89,21 +89,21 @@ namespace VelvoTix
             VecJokerR1Bookmark = -1;
 
             #region Textur Initial Set One
-            TexturioR1.Add(textur[0]);
-            TexturioR1.Add(textur[1]);
-            TexturioR1.Add(textur[2]);
-            TexturioR1.Add(textur[3]);
-            TexturioR2.Add(textur[4]);
-            TexturioR2.Add(textur[5]);
-            TexturioR2.Add(textur[6]);
-            TexturioR2.Add(textur[7]);
+            TexturesR1.Add(textur[0]);
+            TexturesR1.Add(textur[1]);
+            TexturesR1.Add(textur[2]);
+            TexturesR1.Add(textur[3]);
+            TexturesR2.Add(textur[4]);
+            TexturesR2.Add(textur[5]);
+            TexturesR2.Add(textur[6]);
+            TexturesR2.Add(textur[7]);
             #endregion
 
         }
 
         #region  Methode SetDefault
         /// <summary>
-        /// Puts both rows back at their starting positions. TexturioR1 must already be filled,
+        /// Puts both rows back at their starting positions. TexturesR1 must already be filled,
         /// which the constructor ensures.
         /// </summary>
         public void SetDefault()
@@ -117,13 +117,13 @@ namespace VelvoTix
             Vec1.X = 0;
             Vec1.Y = 0;
 
-            Vec2.X = TexturioR1[0].Width;
+            Vec2.X = TexturesR1[0].Width;
             Vec2.Y = 0;
 
-            Vec3.X = TexturioR1[0].Width * 2;
+            Vec3.X = TexturesR1[0].Width * 2;
             Vec3.Y = 0;
 
-            Vec4.X = TexturioR1[0].Width * 3;
+            Vec4.X = TexturesR1[0].Width * 3;
             Vec4.Y = 0;
 
             MinX = Vec1.X;
@@ -137,16 +137,16 @@ namespace VelvoTix
             #endregion
             #region Set Up Initial Vectors for Y-Scrolling
             Vec5.X = 0;
-            Vec5.Y = TexturioR1[0].Height;
+            Vec5.Y = TexturesR1[0].Height;
 
-            Vec6.X = TexturioR1[0].Width;
-            Vec6.Y = TexturioR1[0].Height;
+            Vec6.X = TexturesR1[0].Width;
+            Vec6.Y = TexturesR1[0].Height;
 
-            Vec7.X = TexturioR1[0].Width * 2;
-            Vec7.Y = TexturioR1[0].Height;
+            Vec7.X = TexturesR1[0].Width * 2;
+            Vec7.Y = TexturesR1[0].Height;
 
-            Vec8.X = TexturioR1[0].Width * 3;
-            Vec8.Y = TexturioR1[0].Height;
+            Vec8.X = TexturesR1[0].Width * 3;
+            Vec8.Y = TexturesR1[0].Height;
 
             MaxY = Vec5.Y;
 
@@ -190,8 +190,8 @@ namespace VelvoTix
 
             // The bounds are recomputed from row 1 starting at w..2w. For example, with w = 256
             // and tiles at -100, 156, 412, 668, this gives MinX = -100 and MaxX = 668.
-            MaxX = TexturioR1[0].Width * 2;
-            MinX = TexturioR1[0].Width;
+            MaxX = TexturesR1[0].Width * 2;
+            MinX = TexturesR1[0].Width;
             foreach (Vector2 v in VecArrR1)
             {
                 if (MaxX <= v.X)
@@ -224,7 +224,7 @@ namespace VelvoTix
             VecArrJokerY.Clear();
             VecJokerYWhichRow = "";
 
-            if (VecArrR1[0].Y <= 0 || VecArrR1[0].Y >= TexturioR1[0].Height)
+            if (VecArrR1[0].Y <= 0 || VecArrR1[0].Y >= TexturesR1[0].Height)
             {
                 VecJokerYWhichRow = "R1";
                 if (VecArrR1[0].Y <= 0)
@@ -232,18 +232,18 @@ namespace VelvoTix
                     foreach (Vector2 v in VecArrR1)
                     {
                         //calc new vector for joker to be drawn at      
-                        VecArrJokerY.Add(new Vector2(v.X, VecArrR2[0].Y+TexturioR1[0].Height));
+                        VecArrJokerY.Add(new Vector2(v.X, VecArrR2[0].Y+TexturesR1[0].Height));
                     }
 
-                }else if(VecArrR1[0].Y >= TexturioR1[0].Height){
+                }else if(VecArrR1[0].Y >= TexturesR1[0].Height){
                     foreach (Vector2 v in VecArrR1)
                     {
                         //calc new vector for joker to be drawn at      
-                        VecArrJokerY.Add(new Vector2(v.X, VecArrR2[0].Y - TexturioR1[0].Height));
+                        VecArrJokerY.Add(new Vector2(v.X, VecArrR2[0].Y - TexturesR1[0].Height));
                     }
                 }
             }
-            else if (VecArrR2[0].Y <= 0 || VecArrR2[0].Y >= TexturioR1[0].Height)
+            else if (VecArrR2[0].Y <= 0 || VecArrR2[0].Y >= TexturesR1[0].Height)
             {
                 VecJokerYWhichRow = "R2";
                 if (VecArrR2[0].Y <= 0)
@@ -251,16 +251,16 @@ namespace VelvoTix
                     foreach (Vector2 v in VecArrR2)
                     {
                         //calc new vector for joker to be drawn at      
-                        VecArrJokerY.Add(new Vector2(v.X, VecArrR1[0].Y + TexturioR1[0].Height));
+                        VecArrJokerY.Add(new Vector2(v.X, VecArrR1[0].Y + TexturesR1[0].Height));
                     }
 
                 }
-                else if (VecArrR2[0].Y >= TexturioR1[0].Height)
+                else if (VecArrR2[0].Y >= TexturesR1[0].Height)
                 {
                     foreach (Vector2 v in VecArrR2)
                     {
                         //calc new vector for joker to be drawn at      
-                        VecArrJokerY.Add(new Vector2(v.X, VecArrR1[0].Y - TexturioR1[0].Height));
+                        VecArrJokerY.Add(new Vector2(v.X, VecArrR1[0].Y - TexturesR1[0].Height));
                     }
                 }
             }
@@ -286,14 +286,14 @@ namespace VelvoTix
                 if (v.X < 0)
                 {
                     //calc new vector for joker to be drawn at      
-                    VecJoker.X = MaxX + TexturioR1[0].Width;
+                    VecJoker.X = MaxX + TexturesR1[0].Width;
                     VecJoker.Y = v.Y;
                     bookmark = counter;
                 }
-                if (v.X > TexturioR1[0].Width * 3)
+                if (v.X > TexturesR1[0].Width * 3)
                 {
                     //calc new vector for joker to be drawn at      
-                    VecJoker.X = MinX - TexturioR1[0].Width;
+                    VecJoker.X = MinX - TexturesR1[0].Width;
                     VecJoker.Y = v.Y;
                     bookmark = counter;
                 }
@@ -317,18 +317,18 @@ namespace VelvoTix
 
                 Vector2 newVec = new Vector2(v.X + steps, v.Y);
 
-                if (newVec.X < -TexturioR1[0].Width)
+                if (newVec.X < -TexturesR1[0].Width)
                 {
                     // steps is added because MaxX was measured before this frame's shift.
-                    newVec.X = MaxX + steps + TexturioR1[0].Width;
+                    newVec.X = MaxX + steps + TexturesR1[0].Width;
                     if (SetMaxMin)
                     {
                         MaxX = newVec.X;
                     }
                 }
-                else if (newVec.X >= (TexturioR1[0].Width * 4))
+                else if (newVec.X >= (TexturesR1[0].Width * 4))
                 {
-                    newVec.X = MinX + steps - TexturioR1[0].Width;
+                    newVec.X = MinX + steps - TexturesR1[0].Width;
                     if (SetMaxMin)
                     {
                         MinX = newVec.X;
@@ -353,20 +353,20 @@ namespace VelvoTix
             List<Vector2> returnRow = new List<Vector2>(3);
             foreach (Vector2 v in row)
             {
-                float moviFlo;
+                float overshoot;
                 Vector2 newVec = new Vector2(v.X, v.Y + steps);
 
                 // The test uses the position before the move, so a tile that has just crossed the
                 // limit wraps on the next call.
-                if (v.Y <= -TexturioR1[0].Height)
+                if (v.Y <= -TexturesR1[0].Height)
                 {
-                    moviFlo = v.Y + TexturioR1[0].Height;
-                    newVec.Y = TexturioR1[0].Height + moviFlo + steps;
+                    overshoot = v.Y + TexturesR1[0].Height;
+                    newVec.Y = TexturesR1[0].Height + overshoot + steps;
                 }
-                else if (v.Y >= (TexturioR1[0].Height * 2))
+                else if (v.Y >= (TexturesR1[0].Height * 2))
                 {
-                    moviFlo = v.Y - (TexturioR1[0].Height * 2);
-                    newVec.Y = 0 + moviFlo + steps;
+                    overshoot = v.Y - (TexturesR1[0].Height * 2);
+                    newVec.Y = 0 + overshoot + steps;
 
                 }
 
@@ -385,19 +385,19 @@ namespace VelvoTix
         {
             for (int i = 0; i != 4; i++)
             {
-                spriteBatch.Draw(TexturioR1[i], VecArrR1[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR1[i], VecArrR1[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             for (int i = 0; i != 4; i++)
             {
-                spriteBatch.Draw(TexturioR2[i], VecArrR2[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR2[i], VecArrR2[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerR1Bookmark >= 0)
             {
-                spriteBatch.Draw(TexturioR1[VecJokerR1Bookmark], VecJokerR1, null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR1[VecJokerR1Bookmark], VecJokerR1, null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerR2Bookmark >= 0)
             {
-                spriteBatch.Draw(TexturioR2[VecJokerR2Bookmark], VecJokerR2, null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR2[VecJokerR2Bookmark], VecJokerR2, null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerYWhichRow != "")
             {
@@ -405,24 +405,24 @@ namespace VelvoTix
                 {
                     for (int i = 0; i != 4; i++)
                     {
-                        spriteBatch.Draw(TexturioR1[i], VecArrJokerY[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                        spriteBatch.Draw(TexturesR1[i], VecArrJokerY[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
                     }
                     if (VecJokerR1Bookmark >= 0)
                     {
                         // The horizontal copy of the vertically copied row takes its Y from that
                         // row, so the corner gap is filled too.
-                        spriteBatch.Draw(TexturioR1[VecJokerR1Bookmark], new Vector2(VecJokerR1.X, VecArrJokerY[0].Y), null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                        spriteBatch.Draw(TexturesR1[VecJokerR1Bookmark], new Vector2(VecJokerR1.X, VecArrJokerY[0].Y), null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
                     }
                 }
                 else if (VecJokerYWhichRow == "R2")
                 {
                     for (int i = 0; i != 4; i++)
                     {
-                        spriteBatch.Draw(TexturioR2[i], VecArrJokerY[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                        spriteBatch.Draw(TexturesR2[i], VecArrJokerY[i], null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
                     }
                     if (VecJokerR2Bookmark >= 0)
                     {
-                        spriteBatch.Draw(TexturioR2[VecJokerR2Bookmark], new Vector2(VecJokerR2.X, VecArrJokerY[0].Y), null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                        spriteBatch.Draw(TexturesR2[VecJokerR2Bookmark], new Vector2(VecJokerR2.X, VecArrJokerY[0].Y), null, Color.White, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
                     }
                 }
 

@@ -11,7 +11,7 @@ namespace VelvoTix
 {
     /// <summary>
     /// Scrolls a four-by-four grid of equally sized tiles. Each row keeps its positions in VecArrRn
-    /// and its textures in TexturioRn at matching indices. A "joker" tile per row covers the gap
+    /// and its textures in TexturesRn at matching indices. A "joker" tile per row covers the gap
     /// left when a tile hangs off the left or right edge.
     /// </summary>
     public class Scrolling2 
@@ -26,10 +26,10 @@ namespace VelvoTix
         public List<Vector2> VecArrR2 = new List<Vector2>(3);
         public List<Vector2> VecArrR3 = new List<Vector2>(3);
         public List<Vector2> VecArrR4 = new List<Vector2>(3);
-        public List<Texture2D> TexturioR1 = new List<Texture2D>(3);
-        public List<Texture2D> TexturioR2 = new List<Texture2D>(3);
-        public List<Texture2D> TexturioR3 = new List<Texture2D>(3);
-        public List<Texture2D> TexturioR4 = new List<Texture2D>(3);
+        public List<Texture2D> TexturesR1 = new List<Texture2D>(3);
+        public List<Texture2D> TexturesR2 = new List<Texture2D>(3);
+        public List<Texture2D> TexturesR3 = new List<Texture2D>(3);
+        public List<Texture2D> TexturesR4 = new List<Texture2D>(3);
         private float MaxX;
         private float MinX;
         private float MaxY;
@@ -127,25 +127,25 @@ namespace VelvoTix
             VecJokerR1Bookmark = -1;
 
 
-            TexturioR1.Add(textur[0]);
-            TexturioR1.Add(textur[1]);
-            TexturioR1.Add(textur[2]);
-            TexturioR1.Add(textur[3]);
+            TexturesR1.Add(textur[0]);
+            TexturesR1.Add(textur[1]);
+            TexturesR1.Add(textur[2]);
+            TexturesR1.Add(textur[3]);
 
-            TexturioR2.Add(textur[4]);
-            TexturioR2.Add(textur[5]);
-            TexturioR2.Add(textur[6]);
-            TexturioR2.Add(textur[7]);
+            TexturesR2.Add(textur[4]);
+            TexturesR2.Add(textur[5]);
+            TexturesR2.Add(textur[6]);
+            TexturesR2.Add(textur[7]);
 
-            TexturioR3.Add(textur[8]);
-            TexturioR3.Add(textur[9]);
-            TexturioR3.Add(textur[10]);
-            TexturioR3.Add(textur[11]);
+            TexturesR3.Add(textur[8]);
+            TexturesR3.Add(textur[9]);
+            TexturesR3.Add(textur[10]);
+            TexturesR3.Add(textur[11]);
 
-            TexturioR4.Add(textur[12]);
-            TexturioR4.Add(textur[13]);
-            TexturioR4.Add(textur[14]);
-            TexturioR4.Add(textur[15]);
+            TexturesR4.Add(textur[12]);
+            TexturesR4.Add(textur[13]);
+            TexturesR4.Add(textur[14]);
+            TexturesR4.Add(textur[15]);
         }
 
         /// <summary>
@@ -162,16 +162,16 @@ namespace VelvoTix
 
             //R1
             Vec1.X = 0;
-            Vec1.Y = -TexturioR1[0].Height;
+            Vec1.Y = -TexturesR1[0].Height;
 
-            Vec2.X = TexturioR1[0].Width;
-            Vec2.Y = -TexturioR1[0].Height;
+            Vec2.X = TexturesR1[0].Width;
+            Vec2.Y = -TexturesR1[0].Height;
 
-            Vec3.X = TexturioR1[0].Width * 2;
-            Vec3.Y = -TexturioR1[0].Height;
+            Vec3.X = TexturesR1[0].Width * 2;
+            Vec3.Y = -TexturesR1[0].Height;
 
-            Vec4.X = TexturioR1[0].Width * 3;
-            Vec4.Y = -TexturioR1[0].Height;
+            Vec4.X = TexturesR1[0].Width * 3;
+            Vec4.Y = -TexturesR1[0].Height;
 
             MinX = Vec1.X;
             MaxX = Vec1.X;
@@ -187,13 +187,13 @@ namespace VelvoTix
             Vec5.X = 0;
             Vec5.Y = 0;
 
-            Vec6.X = TexturioR1[0].Width;
+            Vec6.X = TexturesR1[0].Width;
             Vec6.Y = 0;
 
-            Vec7.X = TexturioR1[0].Width * 2;
+            Vec7.X = TexturesR1[0].Width * 2;
             Vec7.Y = 0;
 
-            Vec8.X = TexturioR1[0].Width * 3;
+            Vec8.X = TexturesR1[0].Width * 3;
             Vec8.Y = 0;
 
             VecArrR2.Add(Vec5);
@@ -204,16 +204,16 @@ namespace VelvoTix
 
             //R3
             Vec9.X = 0;
-            Vec9.Y = TexturioR1[0].Height;
+            Vec9.Y = TexturesR1[0].Height;
 
-            Vec10.X = TexturioR1[0].Width;
-            Vec10.Y = TexturioR1[0].Height;
+            Vec10.X = TexturesR1[0].Width;
+            Vec10.Y = TexturesR1[0].Height;
 
-            Vec11.X = TexturioR1[0].Width * 2;
-            Vec11.Y = TexturioR1[0].Height;
+            Vec11.X = TexturesR1[0].Width * 2;
+            Vec11.Y = TexturesR1[0].Height;
 
-            Vec12.X = TexturioR1[0].Width * 3;
-            Vec12.Y = TexturioR1[0].Height;
+            Vec12.X = TexturesR1[0].Width * 3;
+            Vec12.Y = TexturesR1[0].Height;
 
             VecArrR3.Add(Vec9);
             VecArrR3.Add(Vec10);
@@ -223,16 +223,16 @@ namespace VelvoTix
 
             //R4
             Vec13.X = 0;
-            Vec13.Y = TexturioR1[0].Height * 2;
+            Vec13.Y = TexturesR1[0].Height * 2;
 
-            Vec14.X = TexturioR1[0].Width;
-            Vec14.Y = TexturioR1[0].Height * 2;
+            Vec14.X = TexturesR1[0].Width;
+            Vec14.Y = TexturesR1[0].Height * 2;
 
-            Vec15.X = TexturioR1[0].Width * 2;
-            Vec15.Y = TexturioR1[0].Height * 2;
+            Vec15.X = TexturesR1[0].Width * 2;
+            Vec15.Y = TexturesR1[0].Height * 2;
 
-            Vec16.X = TexturioR1[0].Width * 3;
-            Vec16.Y = TexturioR1[0].Height * 2;
+            Vec16.X = TexturesR1[0].Width * 3;
+            Vec16.Y = TexturesR1[0].Height * 2;
 
             MaxY = Vec13.Y;
 
@@ -268,8 +268,8 @@ namespace VelvoTix
 
                 // Seeding with W*2 and W means the bounds span at least the two middle columns,
                 // even before row 1's positions widen them.
-                MaxX = TexturioR1[0].Width * 2;
-                MinX = TexturioR1[0].Width;
+                MaxX = TexturesR1[0].Width * 2;
+                MinX = TexturesR1[0].Width;
 
                 foreach (var item in VecArrR1)
                 {
@@ -315,15 +315,15 @@ namespace VelvoTix
             {
                 if (item.X < 0)
                 {
-                    VecSuper.X = MaxX + TexturioR1[0].Width;
+                    VecSuper.X = MaxX + TexturesR1[0].Width;
 
                     VecSuper.Y = item.Y;
 
                     bookmark = ZahlZähler;
                 }
-                if (item.X > TexturioR1[0].Width * 3)
+                if (item.X > TexturesR1[0].Width * 3)
                 {
-                    VecSuper.X = MinX - TexturioR1[0].Width;
+                    VecSuper.X = MinX - TexturesR1[0].Width;
 
 
                     VecSuper.Y = item.Y;
@@ -351,17 +351,17 @@ namespace VelvoTix
                 // A tile that has gone fully off the left edge moves one width past the rightmost
                 // tile, which has also moved by steps. Example: W=100, MaxX=300, steps=-5, and a
                 // tile at -98 moves to -103. That is below -100, so it goes to 300-5+100=395.
-                if (VecNEU.X < -(TexturioR1[0].Width))
+                if (VecNEU.X < -(TexturesR1[0].Width))
                 {
-                    VecNEU.X = MaxX + steps + TexturioR1[0].Width;
+                    VecNEU.X = MaxX + steps + TexturesR1[0].Width;
                     if (SetMaxMin)
                     {
                         MaxX = VecNEU.X;
                     }
                 }
-                else if (VecNEU.X >= TexturioR1[0].Width * 4)
+                else if (VecNEU.X >= TexturesR1[0].Width * 4)
                 {
-                    VecNEU.X = MinX + steps - TexturioR1[0].Width;
+                    VecNEU.X = MinX + steps - TexturesR1[0].Width;
                     if (SetMaxMin)
                     {
                         MinX = VecNEU.X;
@@ -388,15 +388,15 @@ namespace VelvoTix
 
                 // Example with H=100: item.Y=-200 gives VecTausch=-100, so the new Y is
                 // 300-100+steps = 200+steps, the bottom slot.
-                if (item.Y <= -(TexturioR1[0].Height*2))
+                if (item.Y <= -(TexturesR1[0].Height*2))
                 {
-                    VecTausch = item.Y + TexturioR1[0].Height;
-                    VecNEU.Y = (TexturioR1[0].Height*3) + VecTausch + steps;
+                    VecTausch = item.Y + TexturesR1[0].Height;
+                    VecNEU.Y = (TexturesR1[0].Height*3) + VecTausch + steps;
                 }
-                else if (item.Y >= TexturioR1[0].Height*3)
+                else if (item.Y >= TexturesR1[0].Height*3)
                 {
-                    VecTausch = item.Y - (TexturioR1[0].Height*3);
-                    VecNEU.Y = -TexturioR1[0].Height + VecTausch + steps;
+                    VecTausch = item.Y - (TexturesR1[0].Height*3);
+                    VecNEU.Y = -TexturesR1[0].Height + VecTausch + steps;
                 }
 
                 VecArrAus.Add(VecNEU);
@@ -413,35 +413,35 @@ namespace VelvoTix
         {
             for (int i = 0; i != 4; i++)
             {
-                spriteBatch.Draw(TexturioR1[i], VecArrR1[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR1[i], VecArrR1[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             for (int i = 0; i != 4; i++)
             {
-                spriteBatch.Draw(TexturioR2[i], VecArrR2[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR2[i], VecArrR2[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             for (int i = 0; i != 4; i++)
             {
-                spriteBatch.Draw(TexturioR3[i], VecArrR3[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR3[i], VecArrR3[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             for (int i = 0; i != 4; i++)
             {
-                spriteBatch.Draw(TexturioR4[i], VecArrR4[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR4[i], VecArrR4[i], null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerR1Bookmark >= 0)
             {
-                spriteBatch.Draw(TexturioR1[VecJokerR1Bookmark], VecJokerR1, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR1[VecJokerR1Bookmark], VecJokerR1, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerR2Bookmark >= 0)
             {
-                spriteBatch.Draw(TexturioR2[VecJokerR2Bookmark], VecJokerR2, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR2[VecJokerR2Bookmark], VecJokerR2, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerR3Bookmark >= 0)
             {
-                spriteBatch.Draw(TexturioR3[VecJokerR3Bookmark], VecJokerR3, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR3[VecJokerR3Bookmark], VecJokerR3, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
             if (VecJokerR4Bookmark >= 0)
             {
-                spriteBatch.Draw(TexturioR4[VecJokerR4Bookmark], VecJokerR4, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(TexturesR4[VecJokerR4Bookmark], VecJokerR4, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1.0f);
             }
         }
 
