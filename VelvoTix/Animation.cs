@@ -7,10 +7,10 @@ namespace VelvoTix
     class Animation
     {
         Texture2D tex; //SpriteSheet
-        int cols; //Anzahl Spalten
         int rows; //Anzahl Zeilen
-        int actCol; //Akt Positionswerte
+        int cols; //Anzahl Spalten
         int actRow; //Akt Positionswerte
+        int actCol; //Akt Positionswerte
         int imgHeight; //Höhe des Bilds
         int imgWidth; //Breite des Bilds
         float SwitchTime; //Wechsel des Sprites in Sekunde
@@ -26,10 +26,9 @@ namespace VelvoTix
             SwitchTime = timeInSec;
             rec = new Rectangle(0, 0, imgWidth, imgHeight);//Ausgangsposition
             // The division by frame height counts vertical frames, and the one by width counts
-            // horizontal ones. The naming is swapped: cols counts rows of the sheet. A texture
-            // smaller than one frame yields 0.
-            cols = tex.Height / imgHeight; //Anzahl der Spalten berechnen
-            rows = tex.Width / imgWidth;
+            // horizontal ones. A texture smaller than one frame yields 0.
+            rows = tex.Height / imgHeight; //Anzahl der Zeilen berechnen
+            cols = tex.Width / imgWidth;
             rec.Height = imgHeight;//Aktuelle Vektorwerte
             rec.Width = imgWidth;
             elaspedTime = (float)0.0; //Achtung!!!Game ist im 60HZ Modus, heißt 60 mal in der Sekunde
@@ -45,8 +44,8 @@ namespace VelvoTix
             tex = t;
             SwitchTime = timeInSec;
             rec = new Rectangle(0, 0, imgWidth, imgHeight);//Ausgangsposition
-            cols = tex.Height / imgHeight; //Anzahl der Spalten berechnen
-            rows = tex.Width / imgWidth;
+            rows = tex.Height / imgHeight; //Anzahl der Zeilen berechnen
+            cols = tex.Width / imgWidth;
             rec.Height = imgHeight;//Aktuelle Vektorwerte
             rec.Width = imgWidth;
             elaspedTime = (float)0.0; //Achtung!!!Game ist im 60HZ Modus, heißt 60 mal in der Sekunde
@@ -65,26 +64,25 @@ namespace VelvoTix
                 if (elaspedTime >= SwitchTime)
                 {
                     // A loop starts over only after its last frame has been shown.
-                    bool wasLast = rows - 1 == actRow && cols - 1 == actCol;
-                    if (actRow < this.rows - 1)
+                    bool wasLast = cols - 1 == actCol && rows - 1 == actRow;
+                    if (actCol < this.cols - 1)
                     {
-                        actRow++; 
+                        actCol++; 
                     }
-                    else if (actRow == this.rows -1 && actCol < cols -1)
+                    else if (actCol == this.cols -1 && actRow < rows -1)
                     {
-                        actRow = 0;
-                        actCol++;
+                        actCol = 0;
+                        actRow++;
                     }
                     //bei loop = false, letzer Sprite, bleibt stehen
                     if (wasLast && IsLoop)
                     {
-                        actRow = 0;
                         actCol = 0;
+                        actRow = 0;
                     }
-                    // actRow picks the X offset and actCol the Y offset, matching the swapped
-                    // rows/cols counts.
-                    rec.X = actRow * imgWidth;
-                    rec.Y = actCol * imgHeight;
+                    // actCol picks the X offset and actRow the Y offset.
+                    rec.X = actCol * imgWidth;
+                    rec.Y = actRow * imgHeight;
                     elaspedTime = 0f;
                 }
             }
