@@ -579,29 +579,29 @@ namespace VelvoTix
             // Larger planets are lifted further above the text line so that their picture, drawn
             // at 20 percent scale from its top-left corner, does not cover the message. S and M
             // share the same lift of 50.
-            if (comp.huntedPlayer.planetSiz == Sprite.planetSize.S)
+            if (comp.huntedTarget.planetSiz == Sprite.planetSize.S)
             {
                 sizeMulti = 50;
             }
-            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.M)
+            else if (comp.huntedTarget.planetSiz == Sprite.planetSize.M)
             {
                 sizeMulti = 50;
             }
-            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.L)
+            else if (comp.huntedTarget.planetSiz == Sprite.planetSize.L)
             {
                 sizeMulti = 100;
             }
-            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.XL)
+            else if (comp.huntedTarget.planetSiz == Sprite.planetSize.XL)
             {
                 sizeMulti = 150;
             }
-            else if (comp.huntedPlayer.planetSiz == Sprite.planetSize.XXL)
+            else if (comp.huntedTarget.planetSiz == Sprite.planetSize.XXL)
             {
                 sizeMulti = 200;
             }
 
             // The picture is placed DestroyFinish pixels left of the right edge of the viewport.
-            spriteBatch.Draw(comp.huntedPlayer.texture, new Vector2(GraphicsDevice.Viewport.Width - DestroyFinish, ypos - sizeMulti),
+            spriteBatch.Draw(comp.huntedTarget.texture, new Vector2(GraphicsDevice.Viewport.Width - DestroyFinish, ypos - sizeMulti),
                 null, Color.White, 0, new Vector2(0, 0), .2f, SpriteEffects.None, 1);
         }
         /// <summary>

@@ -895,9 +895,9 @@ namespace VelvoTix
                                 planet.ownerType = Sprite.GameObjectType.Competitor;
                                 planet.GameObjectsID = compet1.GameObjectsID;
                                 // The hunted ship also gets compet1's GameObjectsID.
-                                if (comp.huntedPlayer != null)
+                                if (comp.huntedTarget != null)
                                 {
-                                    comp.huntedPlayer.GameObjectsID = compet1.GameObjectsID;
+                                    comp.huntedTarget.GameObjectsID = compet1.GameObjectsID;
                                 }
                                 // für Gesamt-Statistik
                                 if (planet.planetSiz == Sprite.planetSize.S)

@@ -95,7 +95,7 @@ namespace VelvoTix
             // Starts with SaveTheWorthest; nothing in this class reads stratPattern.
             stratPattern = Competitors.StrategyPattern.SaveTheWorthest;
             otherCompet = null;
-            huntedPlayer = null;
+            huntedTarget = null;
             standby = false;
             pleaseFlacker = false;
             SetExplosionOrigin();
@@ -119,10 +119,10 @@ namespace VelvoTix
             rectDest = new Rectangle();
             rotationCounterfalse = 0;
             rotationCountertrue = 0;
-            playerInAura = false;
+            targetInAura = false;
             direction = new Vector2(0, -1);
             rotation = 0.0f;
-            huntedPlayer = null;
+            huntedTarget = null;
             posBef = position;
             ObjectsToDecide.Clear();
             shield = true;
@@ -140,9 +140,9 @@ namespace VelvoTix
             // Leave the target when this object's own ID or the other rival's ID matches the
             // target's ID. It turns 20 degrees away, speeds off, and starts elapsedIsConquered,
             // which MakeDecision then runs for about one second.
-            if (GameObjectsID == huntedPlayer.GameObjectsID || otherCompet.GameObjectsID == huntedPlayer.GameObjectsID)
+            if (GameObjectsID == huntedTarget.GameObjectsID || otherCompet.GameObjectsID == huntedTarget.GameObjectsID)
             {
-                playerInAura = false;
+                targetInAura = false;
                 rotation = ms.RotateMe(false, 20, rotation);
                 direction = ms.getDirection();
                 position = ms.Move(speed + 2.0f, position, direction, true, map);
@@ -152,8 +152,8 @@ namespace VelvoTix
             }
             else
             {
-                double diffX = huntedPlayer.vecCenterReal.X - position.X;
-                double diffY = huntedPlayer.vecCenterReal.Y - position.Y;
+                double diffX = huntedTarget.vecCenterReal.X - position.X;
+                double diffY = huntedTarget.vecCenterReal.Y - position.Y;
                 // Straight-line distance to the target's centre, used both for the look-ahead and
                 // for the orbit threshold.
                 double diffXY = Math.Sqrt(Math.Pow(diffX, 2) + Math.Pow(diffY, 2));
@@ -182,13 +182,13 @@ namespace VelvoTix
                             {
                                 if (CheckCollisonInFuture())
                                 {
-                                    if (collisionObject.typ == Sprite.GameObjectType.Planet && collisionObject.GameObjectsID != huntedPlayer.GameObjectsID)
+                                    if (collisionObject.typ == Sprite.GameObjectType.Planet && collisionObject.GameObjectsID != huntedTarget.GameObjectsID)
                                     {
 
                                         elapsedEvade += (float)gt.ElapsedGameTime.TotalSeconds;
                                         Evade();
                                     }
-                                    else if (collisionObject.typ == Sprite.GameObjectType.Planet && collisionObject.GameObjectsID == huntedPlayer.GameObjectsID)
+                                    else if (collisionObject.typ == Sprite.GameObjectType.Planet && collisionObject.GameObjectsID == huntedTarget.GameObjectsID)
                                     {
 
                                         planetTarget = true;
@@ -242,7 +242,7 @@ namespace VelvoTix
                     {
                         if (CheckCollisonInFuture())
                         {
-                            if (collisionObject.typ == Sprite.GameObjectType.Planet && collisionObject.GameObjectsID != huntedPlayer.GameObjectsID)
+                            if (collisionObject.typ == Sprite.GameObjectType.Planet && collisionObject.GameObjectsID != huntedTarget.GameObjectsID)
                             {
                                 planetTarget = false;
                                 Evade();
@@ -252,7 +252,7 @@ namespace VelvoTix
 
                                 Attack();
                             }
-                            else if (collisionObject.typ != Sprite.GameObjectType.Planet && collisionObject.GameObjectsID != huntedPlayer.GameObjectsID)
+                            else if (collisionObject.typ != Sprite.GameObjectType.Planet && collisionObject.GameObjectsID != huntedTarget.GameObjectsID)
                             {
 
                                 Attack();
@@ -261,7 +261,7 @@ namespace VelvoTix
 
                         // Flies in at extra speed until it is 15 px inside the orbit ring, that
                         // is, half the texture width plus orbit.
-                        if (diffXY > huntedPlayer.texture.Width / 2 + huntedPlayer.orbit - 15)
+                        if (diffXY > huntedTarget.texture.Width / 2 + huntedTarget.orbit - 15)
                         {
 
                             position = ms.Move(speed + 3.0f, position, direction, true, map);
@@ -273,7 +273,7 @@ namespace VelvoTix
                             // flags set destroys this object with chance 3/9, with smallerOrbit
                             // 2/9, with smallOrbit only 1/9.
                             int i = GameStart.random.Next(1, 10);
-                            if (huntedPlayer.smallOrbit && huntedPlayer.smallerOrbit)
+                            if (huntedTarget.smallOrbit && huntedTarget.smallerOrbit)
                             {
                                 if (i == 1 || i == 2 || i == 3)
                                 {
@@ -281,7 +281,7 @@ namespace VelvoTix
                                     destroyAmin = true;
                                 }
                             }
-                            else if (huntedPlayer.smallerOrbit)
+                            else if (huntedTarget.smallerOrbit)
                             {
                                 if (i == 1 || i == 2)
                                 {
@@ -289,7 +289,7 @@ namespace VelvoTix
                                     destroyAmin = true;
                                 }
                             }
-                            else if (huntedPlayer.smallOrbit && i == 1)
+                            else if (huntedTarget.smallOrbit && i == 1)
                             {
                                 alive = false;
                                 destroyAmin = true;
@@ -313,11 +313,11 @@ namespace VelvoTix
                     }
 
                     // Siehe kommentare BEI PLAYER KLASSE!
-                    if (huntedPlayer.planetSiz == Sprite.planetSize.S)
+                    if (huntedTarget.planetSiz == Sprite.planetSize.S)
                     {
                         conqSpeed = 2;
                     }
-                    else if (huntedPlayer.planetSiz == Sprite.planetSize.M)
+                    else if (huntedTarget.planetSiz == Sprite.planetSize.M)
                     {
                         conqSpeed = 1.2f;
                     }
@@ -330,7 +330,7 @@ namespace VelvoTix
                     // Negative values mean inside the orbit ring. The band -42 < diff < -40 holds
                     // course; deeper inside it steers left, farther out it steers right, each
                     // slowed by conqSpeed.
-                    int positionDiff = (int)diffXY - (huntedPlayer.texture.Width / 2 + huntedPlayer.orbit);
+                    int positionDiff = (int)diffXY - (huntedTarget.texture.Width / 2 + huntedTarget.orbit);
                     diffTest = positionDiff;
                     if (positionDiff < -40 && positionDiff > -42)
                     {
@@ -473,7 +473,7 @@ namespace VelvoTix
                 {
                     elapsedEvade += (float)gt.ElapsedGameTime.TotalSeconds;
                     Attack();
-                    playerInAura = false;
+                    targetInAura = false;
                     base.Evade();
                 }
                 else
@@ -484,7 +484,7 @@ namespace VelvoTix
                     }
                     else
                     {
-                        if (playerInAura)
+                        if (targetInAura)
                         {
                             ConqPlanet(gt);
                         }
@@ -517,9 +517,9 @@ namespace VelvoTix
                                         // Skips the planet the other rival is already hunting,
                                         // matched by position, so the two rivals do not chase the
                                         // same planet.
-                                        if (otherCompet.huntedPlayer != null)
+                                        if (otherCompet.huntedTarget != null)
                                         {
-                                            if (otherCompet.huntedPlayer.position != sp.position)
+                                            if (otherCompet.huntedTarget.position != sp.position)
                                             {
                                                 blnHunt = true;
                                             }
@@ -533,7 +533,7 @@ namespace VelvoTix
                                         {
 
 
-                                            playerInAura = true;
+                                            targetInAura = true;
                                             double diffX = sp.vecCenterReal.X - position.X;
                                             double diffY = sp.vecCenterReal.Y - position.Y;
                                             double diffXY = Math.Sqrt(Math.Pow(diffX, 2) + Math.Pow(diffY, 2));
@@ -542,20 +542,20 @@ namespace VelvoTix
                                             {
 
                                                 currentKurzeste = diffXY;
-                                                huntedPlayer = sp;
-                                                playerInAura = true;
+                                                huntedTarget = sp;
+                                                targetInAura = true;
                                             }
                                             else if (diffXY < currentKurzeste)
                                             {
 
-                                                huntedPlayer = sp;
+                                                huntedTarget = sp;
                                                 currentKurzeste = diffXY;
                                             }
 
                                             // Rebuilt on every candidate but always from the
                                             // current nearest, so after the loop it surrounds the
                                             // chosen target.
-                                            rectDest = new Rectangle((int)huntedPlayer.vecCenterReal.X - 10, (int)huntedPlayer.vecCenterReal.Y - 10, 20, 20);
+                                            rectDest = new Rectangle((int)huntedTarget.vecCenterReal.X - 10, (int)huntedTarget.vecCenterReal.Y - 10, 20, 20);
                                         }
                                     }
                                 }
@@ -563,7 +563,7 @@ namespace VelvoTix
 
                             // Without a target and outside an evade phase, it falls back to
                             // searching.
-                            if (playerInAura == false && elapsedEvade == 0)
+                            if (targetInAura == false && elapsedEvade == 0)
                             {
                                 Search();
                             }

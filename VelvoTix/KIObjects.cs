@@ -17,7 +17,7 @@ namespace VelvoTix
         protected bool RotatePlusOrMinus;
         protected 
         GameObjectType CollisionObjectType;
-        protected bool playerInAura;
+        protected bool targetInAura;
         protected float elapsedDeath;
         protected int eatHits;
         protected bool upgrade;
@@ -93,7 +93,7 @@ namespace VelvoTix
             scale = 1.0f;
             elapsedAction += (float)gt.ElapsedGameTime.TotalSeconds;
             elapsedAttack += (float)gt.ElapsedGameTime.TotalSeconds;
-            playerInAura = false;
+            targetInAura = false;
             // If nothing is inside the aura there is nothing to avoid or hunt, so the ship just
             // wanders.
             if (ObjectsToDecide.Count == 0)
@@ -172,12 +172,12 @@ namespace VelvoTix
                     {
                         if (s.typ == GameObjectType.Player)
                         {
-                            playerInAura = true;
-                            huntedPlayer = s;
+                            targetInAura = true;
+                            huntedTarget = s;
                             break;
                         }
                     }
-                    if (playerInAura)
+                    if (targetInAura)
                     {
                         HuntPlayer();
                     }
@@ -239,18 +239,18 @@ namespace VelvoTix
         protected virtual void HuntPlayer()
         {
             MoveSprite hunt = new MoveSprite(direction, position);
-            if (position.X - huntedPlayer.position.X > 0)
+            if (position.X - huntedTarget.position.X > 0)
             {
                 rotation = hunt.RotateMe(true, 10, rotation); 
                 direction = hunt.getDirection();
              
             }
-            else if (position.Y - huntedPlayer.position.Y > 0)
+            else if (position.Y - huntedTarget.position.Y > 0)
             {
                 rotation = hunt.RotateMe(true, 10, rotation);
                 direction = hunt.getDirection();
             }           
-            else if (position.Y - huntedPlayer.position.Y < 0)
+            else if (position.Y - huntedTarget.position.Y < 0)
             {
                 rotation = hunt.RotateMe(false, 10, rotation);
                 direction = hunt.getDirection();

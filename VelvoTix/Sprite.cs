@@ -68,7 +68,7 @@ namespace VelvoTix
         public GameObjectType ownerType { get; set; }
 
         public Sprite planet; //the planet to protect
-        public Sprite huntedPlayer { get; set; }
+        public Sprite huntedTarget { get; set; }
 
         public int countSatelllite; //how many satellites can be build on planet (only for planets) 
 
