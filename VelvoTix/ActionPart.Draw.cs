@@ -100,7 +100,7 @@ namespace VelvoTix
 
                 }
 
-                DrawDebug(spriteBatch, player);
+                DrawHud(spriteBatch, player);
 
 
                 if (blnGo == false)
@@ -386,9 +386,9 @@ namespace VelvoTix
                         }
 
                         spriteBatch.Draw(tex_orbit_p, mapPosition, Color.White);
-                        spriteBatch.Draw(tex_orbit_e, mapPositionTest, Color.White);
+                        spriteBatch.Draw(tex_orbit_e, mapPositionOpponent, Color.White);
                         
-                        spriteBatch.Draw(tex_orbit_e, mapPositionTest2, Color.White);
+                        spriteBatch.Draw(tex_orbit_e, mapPositionOpponent2, Color.White);
                     }
                     else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                     {
@@ -532,12 +532,12 @@ namespace VelvoTix
                         if (gs.netGame.session.IsHost)
                         {
                             spriteBatch.Draw(tex_orbit_p, mapPosition, Color.White);
-                            spriteBatch.Draw(tex_orbit_e, mapPositionTest, Color.White);
+                            spriteBatch.Draw(tex_orbit_e, mapPositionOpponent, Color.White);
                         }
                         else
                         {
                             spriteBatch.Draw(tex_orbit_e, mapPosition, Color.White);
-                            spriteBatch.Draw(tex_orbit_p, mapPositionTest, Color.White);
+                            spriteBatch.Draw(tex_orbit_p, mapPositionOpponent, Color.White);
                         }
                     }
 

@@ -22,7 +22,7 @@ namespace VelvoTix
         /// Draws the in-round overlay: remaining time, the two progress bars, the round number and
         /// the player's cash. The rock parameter is not read here.
         /// </summary>
-        private void DrawDebug(SpriteBatch spriteBatch, Player rock)
+        private void DrawHud(SpriteBatch spriteBatch, Player rock)
         {
             String str = "TIME";
             drText.CenterTextOnX(str, 60);
@@ -49,58 +49,58 @@ namespace VelvoTix
             }
             if (gs.GameMode == GameType.SinglePlayerCampaign)
             {
-                int factor1 = 0;
-                int factor2;
+                int offsetX = 0;
+                int segment;
                 // The loop runs until the counter equals completeRateP1, so that value must not be
                 // negative or it never stops. Each pass draws one segment and moves one texture
                 // width to the right from the bar's left edge.
-                for (factor2 = 0; factor2 != completeRateP1; factor2++)                
+                for (segment = 0; segment != completeRateP1; segment++)                
                 {
-                    spriteBatch.Draw(gs.tex_statusP1, new Vector2(GraphicsDevice.Viewport.Width/2 - gs.tex_statusbar.Width/2+factor1, 115), Color.White);
-                    factor1 += gs.tex_statusP1.Width;
+                    spriteBatch.Draw(gs.tex_statusP1, new Vector2(GraphicsDevice.Viewport.Width/2 - gs.tex_statusbar.Width/2+offsetX, 115), Color.White);
+                    offsetX += gs.tex_statusP1.Width;
                 }
-                factor1 = 0;
+                offsetX = 0;
                 // The CPU segments start at the bar's right edge and step left, so the two bars
                 // grow toward each other.
-                for (factor2 = 0; factor2 != completeRateCPU; factor2++)
+                for (segment = 0; segment != completeRateCPU; segment++)
                 {
-                    spriteBatch.Draw(gs.tex_statusCPU, new Vector2(GraphicsDevice.Viewport.Width / 2 + gs.tex_statusbar.Width / 2 - gs.tex_statusCPU.Width + factor1, 115), Color.White);
-                    factor1 -= gs.tex_statusCPU.Width;
+                    spriteBatch.Draw(gs.tex_statusCPU, new Vector2(GraphicsDevice.Viewport.Width / 2 + gs.tex_statusbar.Width / 2 - gs.tex_statusCPU.Width + offsetX, 115), Color.White);
+                    offsetX -= gs.tex_statusCPU.Width;
                 }
             }
 
             if (gs.GameMode == GameType.MultiPlayer)
             {
-                int factor1 = 0;
-                int factor2;
-                for (factor2 = 0; factor2 != completeRateP1; factor2++)
+                int offsetX = 0;
+                int segment;
+                for (segment = 0; segment != completeRateP1; segment++)
                 {
                     // The host draws its own progress with the P1 texture; the joining machine
                     // swaps the textures so each side sees itself in the same colour.
                     if (gs.netGame.session.IsHost)
                     {
-                        spriteBatch.Draw(gs.tex_statusP1, new Vector2(GraphicsDevice.Viewport.Width / 2 - gs.tex_statusbar.Width / 2 + factor1, 115), Color.White);
+                        spriteBatch.Draw(gs.tex_statusP1, new Vector2(GraphicsDevice.Viewport.Width / 2 - gs.tex_statusbar.Width / 2 + offsetX, 115), Color.White);
                     }
                     else
                     {
-                        spriteBatch.Draw(gs.tex_statusCPU, new Vector2(GraphicsDevice.Viewport.Width / 2 - gs.tex_statusbar.Width / 2 + factor1, 115), Color.White);
+                        spriteBatch.Draw(gs.tex_statusCPU, new Vector2(GraphicsDevice.Viewport.Width / 2 - gs.tex_statusbar.Width / 2 + offsetX, 115), Color.White);
                     }
-                    factor1 += gs.tex_statusP1.Width;
+                    offsetX += gs.tex_statusP1.Width;
 
                 }
 
-                factor1 = 0;
-                for (factor2 = 0; factor2 != completeRateCPU; factor2++)
+                offsetX = 0;
+                for (segment = 0; segment != completeRateCPU; segment++)
                 {
                     if (gs.netGame.session.IsHost)
                     {
-                        spriteBatch.Draw(gs.tex_statusCPU, new Vector2(GraphicsDevice.Viewport.Width / 2 + gs.tex_statusbar.Width / 2 - gs.tex_statusCPU.Width + factor1, 115), Color.White);
-                        factor1 -= gs.tex_statusCPU.Width;
+                        spriteBatch.Draw(gs.tex_statusCPU, new Vector2(GraphicsDevice.Viewport.Width / 2 + gs.tex_statusbar.Width / 2 - gs.tex_statusCPU.Width + offsetX, 115), Color.White);
+                        offsetX -= gs.tex_statusCPU.Width;
                     }
                     else
                     {
-                        spriteBatch.Draw(gs.tex_statusP1, new Vector2(GraphicsDevice.Viewport.Width / 2 + gs.tex_statusbar.Width / 2 - gs.tex_statusCPU.Width + factor1, 115), Color.White);
-                        factor1 -= gs.tex_statusCPU.Width;
+                        spriteBatch.Draw(gs.tex_statusP1, new Vector2(GraphicsDevice.Viewport.Width / 2 + gs.tex_statusbar.Width / 2 - gs.tex_statusCPU.Width + offsetX, 115), Color.White);
+                        offsetX -= gs.tex_statusCPU.Width;
                     }
                 }
             }

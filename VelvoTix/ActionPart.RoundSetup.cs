@@ -1006,13 +1006,13 @@ namespace VelvoTix
                         if (item.typ == Sprite.GameObjectType.DefenseSatellite)
                         {
 
-                            DefenseSatellite dummy = new DefenseSatellite(item.height, item.width, item.texture, Color.White, item.planet, item.lvl, gs.UpgradeCounter);
+                            DefenseSatellite satellite = new DefenseSatellite(item.height, item.width, item.texture, Color.White, item.planet, item.lvl, gs.UpgradeCounter);
 
-                            dummy.startRot = item.startRot;
+                            satellite.startRot = item.startRot;
                             // startRot has to be copied before SetStartPos is called, so the
                             // satellite is placed from its saved angle.
-                            dummy.SetStartPos();
-                            objects.AddObject(dummy);
+                            satellite.SetStartPos();
+                            objects.AddObject(satellite);
 
                         }
 

@@ -164,13 +164,13 @@ namespace VelvoTix
 
                             if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
                             {
-                                mapPositionTest2 = MiniMapPosWrap(compet2.position);
-                                mapPositionTest = MiniMapPosWrap(compet1.position);
+                                mapPositionOpponent2 = MiniMapPosWrap(compet2.position);
+                                mapPositionOpponent = MiniMapPosWrap(compet1.position);
                             }
 
                             else if (gs.GameMode == ActionPart.GameType.MultiPlayer)
                             {
-                                mapPositionTest = MiniMapPosWrap(player2.position);
+                                mapPositionOpponent = MiniMapPosWrap(player2.position);
                             }
 
                             elapsedPlayerMapPosition = 0.0f;

@@ -59,7 +59,7 @@ namespace VelvoTix
         private Competitors compet1, compet2;
 
         private Vector2 mapPosition = new Vector2(0f, 0f);
-        private Vector2 mapPositionTest = new Vector2(), mapPositionTest2 = new Vector2();
+        private Vector2 mapPositionOpponent = new Vector2(), mapPositionOpponent2 = new Vector2();
 
         UIHelper drText;
         GameStart gs;

@@ -253,9 +253,9 @@ namespace VelvoTix
 
                     // Tiles the bar across the top in steps of one sixth of the width; the
                     // less-or-equal check adds a last tile at the right edge.
-                    for (int factor = 0; factor <= GraphicsDevice.Viewport.Width; factor += GraphicsDevice.Viewport.Width / 6)
+                    for (int x = 0; x <= GraphicsDevice.Viewport.Width; x += GraphicsDevice.Viewport.Width / 6)
                     {
-                        spriteBatch.Draw(gs.strategy_bl, new Vector2(factor, 0), Color.White);
+                        spriteBatch.Draw(gs.strategy_bl, new Vector2(x, 0), Color.White);
                     }
                     if (gs.ChosenMap != null)
                     {
@@ -263,9 +263,9 @@ namespace VelvoTix
                         drawStr.CenterTextOnX(gs.ChosenMap.name, GraphicsDevice.Viewport.Height / 7);
                         spriteBatch.DrawString(gs.font, drawStr.text, drawStr.posText, Color.White, 0, drawStr.originText, 3, SpriteEffects.None, 0);
                     }
-                    for (int factor = 0; factor <= GraphicsDevice.Viewport.Width; factor += GraphicsDevice.Viewport.Width / 6)
+                    for (int x = 0; x <= GraphicsDevice.Viewport.Width; x += GraphicsDevice.Viewport.Width / 6)
                     {
-                        spriteBatch.Draw(gs.strategy_bl, new Vector2(factor, GraphicsDevice.Viewport.Height - gs.strategy_bl.Height), Color.White);
+                        spriteBatch.Draw(gs.strategy_bl, new Vector2(x, GraphicsDevice.Viewport.Height - gs.strategy_bl.Height), Color.White);
                     }
                     if (gs.tex_map != null)
                     {
