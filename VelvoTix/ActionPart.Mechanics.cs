@@ -24,38 +24,34 @@ namespace VelvoTix
 
         private Vector2 MiniMapPosWrap(Vector2 vec)
         {
-            Vector2 vecBack = new Vector2();
             double calPosX;
             double calPosY;
 
-            calPosX = (((double)gs.tex_map.Width / (double)500) * ((double)vec.X / (double)gs.ChosenMap.xr * (double)100));
+            calPosX = (((double)gs.tex_map.Width / 500) * ((double)vec.X / (double)gs.ChosenMap.xr * 100));
             //so rücken wir die Darstellung der Galaxy in die Mitte des Gesamtbildes
             calPosX += 65;
 
-            calPosY = (((double)gs.tex_map.Height / (double)500) * ((double)vec.Y / (double)gs.ChosenMap.yu * (double)100));
+            calPosY = (((double)gs.tex_map.Height / 500) * ((double)vec.Y / (double)gs.ChosenMap.yu * 100));
             calPosY = calPosY + base.GraphicsDevice.Viewport.Height - 236;
 
-            vecBack = new Vector2((float)calPosX, (float)calPosY);
-            return vecBack;
+            return new Vector2((float)calPosX, (float)calPosY);
         }
 
      
         private Vector2 PayOffWrap(Vector2 vec)
         {
-            Vector2 vecBack = new Vector2();
             double calPosX;
             double calPosY;
 
-            calPosX = (0.01 * (((double)100 / (double)gs.ChosenMap.xr)) * (double)(strategy_blXL.Width)) * (double)vec.X;
+            calPosX = (0.01 * ((100 / (double)gs.ChosenMap.xr)) * (double)(strategy_blXL.Width)) * (double)vec.X;
             calPosX += (base.GraphicsDevice.Viewport.Width / 2 - strategy_blXL.Width / 2);
 
 
-            calPosY = (0.01 * (((double)100 / (double)gs.ChosenMap.yu)) * (double)(strategy_blXL.Height)) * (double)vec.Y;
+            calPosY = (0.01 * ((100 / (double)gs.ChosenMap.yu)) * (double)(strategy_blXL.Height)) * (double)vec.Y;
             calPosY = calPosY + base.GraphicsDevice.Viewport.Height / 2 - strategy_blXL.Height / 2;
             calPosY = calPosY + 20;
 
-            vecBack = new Vector2((float)calPosX, (float)calPosY);
-            return vecBack;
+            return new Vector2((float)calPosX, (float)calPosY);
         }
 
         /// <summary>
@@ -290,7 +286,7 @@ namespace VelvoTix
             Vector2 v;
             if (pos == GameStart.StartPunkt.unten)
             {
-                v = new Vector2((float)gs.ChosenMap.xr / (float)2, (float)gs.ChosenMap.yu - (float)20);
+                v = new Vector2(gs.ChosenMap.xr / 2, gs.ChosenMap.yu - 20);
                 spr.position = v;
                 // MovePlayer drifts along hoveDir as a direction, so the first coasting step
                 // follows the heading the sprite starts with.
@@ -299,7 +295,7 @@ namespace VelvoTix
             else if (pos == GameStart.StartPunkt.oben)
             {
                 // For xr=1000, yo=0 the sprite starts at (500, 20) and is turned by 180 degrees.
-                v = new Vector2((float)gs.ChosenMap.xr / (float)2, (float)gs.ChosenMap.yo + (float)20);
+                v = new Vector2(gs.ChosenMap.xr / 2, gs.ChosenMap.yo + 20);
                 spr.position = v;
                 MoveSprite m = new MoveSprite(spr.direction, v);
                 spr.rotation = m.RotateMe(true, 180, 0);
@@ -309,7 +305,7 @@ namespace VelvoTix
             else if (pos == GameStart.StartPunkt.links)
             {
                 // The vertical middle uses yu / 2, which is the centre only when yo is 0.
-                v = new Vector2((float)gs.ChosenMap.xl + (float)20, (float)gs.ChosenMap.yu / (float)2);
+                v = new Vector2(gs.ChosenMap.xl + 20, gs.ChosenMap.yu / 2);
                 spr.position = v;
                 MoveSprite m = new MoveSprite(spr.direction, v);
                 spr.rotation = m.RotateMe(true, 90, 0);
@@ -318,7 +314,7 @@ namespace VelvoTix
             }
             else if (pos == GameStart.StartPunkt.rechts)
             {
-                v = new Vector2((float)gs.ChosenMap.xr - (float)20, (float)gs.ChosenMap.yu / (float)2);
+                v = new Vector2(gs.ChosenMap.xr - 20, gs.ChosenMap.yu / 2);
                 spr.position = v;
                 MoveSprite m = new MoveSprite(spr.direction, v);
                 spr.rotation = m.RotateMe(true, 270, 0);
@@ -605,14 +601,14 @@ namespace VelvoTix
         private void GenerateAsteroids(GameTime gameTime)
         {
             elapsedAster += (float)gameTime.ElapsedGameTime.TotalSeconds;
-            float b = 0;
+            float asterInterval = 0;
             // The "Zeron" map spawns an asteroid every 2 seconds, all other maps every 1.5
             // seconds.
             if (gs.ChosenMap.name == "Zeron")
-                b = 2f;
+                asterInterval = 2f;
             else
-                b = 1.5f;
-            if (elapsedAster > b)
+                asterInterval = 1.5f;
+            if (elapsedAster > asterInterval)
             {
                 // Picks one of the four edges at random as the asteroid's entry side; each
                 // asteroid takes the next GameObjectCounter value as its id.

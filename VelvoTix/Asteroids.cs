@@ -59,8 +59,7 @@ namespace VelvoTix
             alive = true;
             SetAnimationValues(height, width, tex, 0.0f, true);
             GetCollisionInfo();
-            Vector2 v2 = new Vector2(width / 2, height / 2);
-            origin = v2;
+            origin = new Vector2(width / 2, height / 2);
             GameObjectsID = gameObjectCounter;
             CreateWhatForGameObject = Sprite.GameObjectType.Nothing;
             value = 20;

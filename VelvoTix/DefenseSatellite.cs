@@ -233,8 +233,7 @@ namespace VelvoTix
 
         private void GetStartPosition()
         {
-            int rW = GameStart.random.Next(1, 360);
-            rotation = ms.RotateMe(true, rW, 0F);
+            rotation = ms.RotateMe(true, GameStart.random.Next(1, 360), 0F);
 
             orbDir = ms.getDirection();
         }

@@ -172,7 +172,6 @@ namespace VelvoTix
         Vector2 MiniMapPosWrap(Vector2 vec)
         {
             double x, y;
-            Vector2 newPos = new Vector2();
 
             x = ((gs.tex_map.Width / 500.0) * (vec.X / gs.ChosenMap.xr * 100));
             x += 30;
@@ -180,8 +179,7 @@ namespace VelvoTix
             y = ((gs.tex_map.Height / 500.0) * (vec.Y / gs.ChosenMap.yu * 100));
             y = y + base.GraphicsDevice.Viewport.Height - 330;
 
-            newPos = new Vector2((float)x, (float)y);
-            return newPos;
+            return new Vector2((float)x, (float)y);
         }
 
         /// <summary>
@@ -314,17 +312,17 @@ namespace VelvoTix
         {
             int z = 0;
             allUpgrades.Clear();
-            foreach (Sprite sat in comp.ConqPlanets)
+            foreach (Sprite plan in comp.ConqPlanets)
             {
-                if (sat.countSatelllite == 3 && sat.smallerOrbit && sat.smallOrbit)
+                if (plan.countSatelllite == 3 && plan.smallerOrbit && plan.smallOrbit)
                 {
                     allUpgrades.Add(z);
                 }
-                else if( sat.countSatelllite == 3 && comp.fund < 600)
+                else if( plan.countSatelllite == 3 && comp.fund < 600)
                 {
                     allUpgrades.Add(z);
                 }
-                else if(sat.countSatelllite == 3 && sat.smallOrbit && comp.fund<1200)
+                else if(plan.countSatelllite == 3 && plan.smallOrbit && comp.fund<1200)
                 {
                     allUpgrades.Add(z);
                 }
@@ -344,7 +342,7 @@ namespace VelvoTix
             if (comp.ConqPlanets.Count > 0 && comp.fund >= 100)
             {
                 compShop = true;
-                int zAB = 0;
+                int planetPos = 0;
                 if (allUpgrades.Count == comp.ConqPlanets.Count)
                 {
                     compShop = false;
@@ -392,7 +390,7 @@ namespace VelvoTix
                                     if (!isAlreadyUpgraded)
                                     {
                                         buffValue = plan.value;
-                                        zAB = z;
+                                        planetPos = z;
                                     }
                                 }                                
                                 z++;
@@ -405,42 +403,42 @@ namespace VelvoTix
                     {
                         // The random pick can land on a planet listed in allUpgrades. The branches
                         // below then decide what, if anything, is bought.
-                        zAB = GameStart.random.Next(0, comp.ConqPlanets.Count);
+                        planetPos = GameStart.random.Next(0, comp.ConqPlanets.Count);
                     }
                     
                     // With exactly 100 left, the rival can only add a level-1 satellite. The
                     // function then returns false so the shopping loop ends.
-                    if (comp.fund == 100 && comp.ConqPlanets[zAB].countSatelllite < 3)
+                    if (comp.fund == 100 && comp.ConqPlanets[planetPos].countSatelllite < 3)
                     {
                         DefenseSatellite newSat = new DefenseSatellite(tex_satelliteLvl1.Height, tex_satelliteLvl1.Width, tex_satelliteLvl1,
-                            Color.White, comp.ConqPlanets[zAB], Sprite.SatelliteLvl.Lvl1, gs.UpgradeCounter++);
+                            Color.White, comp.ConqPlanets[planetPos], Sprite.SatelliteLvl.Lvl1, gs.UpgradeCounter++);
                         // Satellites sit at 120, 240 and 360 degrees, one slot for each existing
                         // count. A planet holds at most three, spaced evenly around it.
-                        if (comp.ConqPlanets[zAB].countSatelllite == 0)
+                        if (comp.ConqPlanets[planetPos].countSatelllite == 0)
                         {
                             newSat.startRot = 120;
                         }
-                        else if (comp.ConqPlanets[zAB].countSatelllite == 1)
+                        else if (comp.ConqPlanets[planetPos].countSatelllite == 1)
                         {
                             newSat.startRot = 240;
                         }
-                        else if (comp.ConqPlanets[zAB].countSatelllite == 2)
+                        else if (comp.ConqPlanets[planetPos].countSatelllite == 2)
                         {
                             newSat.startRot = 360;
                         }
 
                         gs.NewGameObjects.Add(newSat);
-                        comp.ConqPlanets[zAB].countSatelllite += 1;
+                        comp.ConqPlanets[planetPos].countSatelllite += 1;
                         comp.fund -= newSat.BuySatellite();
                         compShop = false;
                     }
-                    else if (comp.ConqPlanets[zAB].smallOrbit && comp.ConqPlanets[zAB].smallerOrbit)
+                    else if (comp.ConqPlanets[planetPos].smallOrbit && comp.ConqPlanets[planetPos].smallerOrbit)
                     {
-                        UpgradePlanetSat(zAB, comp);
+                        UpgradePlanetSat(planetPos, comp);
                     }
-                    else if (comp.ConqPlanets[zAB].countSatelllite == 3)
+                    else if (comp.ConqPlanets[planetPos].countSatelllite == 3)
                     {
-                        UpgradePlanetOrbit(zAB, comp);
+                        UpgradePlanetOrbit(planetPos, comp);
                     }
                     else
                     {
@@ -449,11 +447,11 @@ namespace VelvoTix
                         int lvlup = GameStart.random.Next(1, 3);
                         if (lvlup == 1)
                         {
-                            UpgradePlanetSat(zAB, comp);
+                            UpgradePlanetSat(planetPos, comp);
                         }
                         else if (lvlup == 2)
                         {
-                            UpgradePlanetOrbit(zAB, comp);
+                            UpgradePlanetOrbit(planetPos, comp);
                         }
 
                     }
@@ -1947,9 +1945,9 @@ namespace VelvoTix
                 scrollForward.Draw(gameTime, spriteBatch);
 
                 // Tiles the header background in sixths of the viewport width.
-                for (int y = 0; y <= base.GraphicsDevice.Viewport.Width; y += base.GraphicsDevice.Viewport.Width / 6)
+                for (int x = 0; x <= base.GraphicsDevice.Viewport.Width; x += base.GraphicsDevice.Viewport.Width / 6)
                 {
-                    spriteBatch.Draw(gs.strategy_bl, new Vector2(y, 0), new Rectangle(0, 0, gs.strategy_bl.Width, gs.strategy_bl.Height - 50), Color.White, 0f, new Vector2(0f, 0f), 1f, SpriteEffects.None, 1f);
+                    spriteBatch.Draw(gs.strategy_bl, new Vector2(x, 0), new Rectangle(0, 0, gs.strategy_bl.Width, gs.strategy_bl.Height - 50), Color.White, 0f, new Vector2(0f, 0f), 1f, SpriteEffects.None, 1f);
                 }
 
                 drawStr.CenterTextOnX("BUY UPGRADES", 45);
@@ -2066,9 +2064,9 @@ namespace VelvoTix
                 {
                     spriteBatch.Draw(tex_line, new Vector2(x, 580), Color.White);
                 }
-                for (int y = 0; y <= base.GraphicsDevice.Viewport.Width; y += base.GraphicsDevice.Viewport.Width / 6)
+                for (int x = 0; x <= base.GraphicsDevice.Viewport.Width; x += base.GraphicsDevice.Viewport.Width / 6)
                 {
-                    spriteBatch.Draw(gs.strategy_bl, new Vector2(y, 584), Color.White);
+                    spriteBatch.Draw(gs.strategy_bl, new Vector2(x, 584), Color.White);
                 }
 
                 if (gs.GameMode == ActionPart.GameType.SinglePlayerCampaign)
@@ -2273,7 +2271,7 @@ namespace VelvoTix
                 spriteBatch.DrawString(gs.font, "when finished", new Vector2(gs.GraphicsDevice.Viewport.Width - 300, gs.GraphicsDevice.Viewport.Height - 100), Color.White, 0f, new Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
                 spriteBatch.DrawString(gs.font, "Press START", new Vector2(gs.GraphicsDevice.Viewport.Width - 300, gs.GraphicsDevice.Viewport.Height - 80), Color.White, 0f, new Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
 
-                OpenLittleMenu(spriteBatch);
+                DrawLittleMenu(spriteBatch);
 
                 if (!noMoney)
                 {
@@ -2298,7 +2296,7 @@ namespace VelvoTix
         /// Draws the weapon or planet pop-up over the shop. Prices shown here are fixed text and do
         /// not come from the purchase code.
         /// </summary>
-        void OpenLittleMenu(SpriteBatch sb)
+        void DrawLittleMenu(SpriteBatch sb)
         {
             if (IslittleMenuOpen)
             {
