@@ -50,7 +50,7 @@ namespace VelvoTix
 
         // variables for multiplayer
         bool waitMess;
-        bool test;
+        bool keepWaiting;
         bool makeMove;
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace VelvoTix
 
             if (gs.GameMode == ActionPart.GameType.MultiPlayer)
             {
-                test = true;
+                keepWaiting = true;
                 // Outgoing packets are tagged with this type, and incoming packets are accepted
                 // only when they carry the same tag.
                 gs.packT = GameStart.packetType.ChooseMap;
@@ -600,10 +600,10 @@ namespace VelvoTix
                         }
                         else
                         {
-                            // Until a choice is made, the host sends true (test) and 0 as the map
+                            // Until a choice is made, the host sends true (keepWaiting) and 0 as the map
                             // value. This keeps the client waiting without changing its star.
                             gs.netGame.packetWriter.Write((int)gs.packT);
-                            gs.netGame.packetWriter.Write(test);
+                            gs.netGame.packetWriter.Write(keepWaiting);
                             gs.netGame.packetWriter.Write(0);
                             gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, Microsoft.Xna.Framework.Net.SendDataOptions.Reliable);
                             gs.netGame.UpdateNetwork();
@@ -618,7 +618,6 @@ namespace VelvoTix
                                 Microsoft.Xna.Framework.Net.NetworkGamer sender;
 
                                 gamer.ReceiveData(gs.netGame.packetReader, out sender);
-                                bool var = sender.IsLocal;
                             }
                         }
                     }

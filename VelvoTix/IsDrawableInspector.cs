@@ -46,16 +46,16 @@ namespace VelvoTix
             float diffX;
             float diffY;
 
-            float ligntDX = player.position.X;
-            float ligntDY = player.position.Y;
+            float playerX = player.position.X;
+            float playerY = player.position.Y;
 
             // The list is cleared first so that trace points out of range from the previous frame
             // are dropped.
             wea.drawtrace.Clear();
             foreach (Vector2 vec in wea.trace)
             {
-                diffX = ligntDX - vec.X;
-                diffY = ligntDY - vec.Y;
+                diffX = playerX - vec.X;
+                diffY = playerY - vec.Y;
 
                 if (diffX <= xDraw && diffX >= -xDraw)
                 {
@@ -89,8 +89,8 @@ namespace VelvoTix
             float diffX;
             float diffY;
 
-            float ligntDX = player.position.X;
-            float ligntDY = player.position.Y;
+            float playerX = player.position.X;
+            float playerY = player.position.Y;
 
             foreach (Sprite sp in obj.GetObjects())
             {
@@ -126,8 +126,8 @@ namespace VelvoTix
                             this.yDrawPlanet = 1100;
                         }
 
-                        diffX = ligntDX - sp.position.X;
-                        diffY = ligntDY - sp.position.Y;
+                        diffX = playerX - sp.position.X;
+                        diffY = playerY - sp.position.Y;
 
 
                         if (diffX <= xDrawPlanet && diffX >= -xDrawPlanet)
@@ -158,8 +158,8 @@ namespace VelvoTix
                     // Der Rest ist normal...
                     else
                     {
-                        diffX = ligntDX - sp.position.X;
-                        diffY = ligntDY - sp.position.Y;
+                        diffX = playerX - sp.position.X;
+                        diffY = playerY - sp.position.Y;
 
                         if (diffX <= xDraw && diffX >= -xDraw)
                         {

@@ -199,31 +199,31 @@ namespace VelvoTix
         private Texture2D ChooseEnemy()
         {
             // The upper bound of Next is exclusive, so num is 1 to 4 and one branch always sets
-            // spritett.
+            // enemy.
             int num = GameStart.random.Next(1, 5);
-            Texture2D spritett = null;
+            Texture2D enemy = null;
             if (num == 1)
             {
-                spritett = gs.tex_alien;
+                enemy = gs.tex_alien;
                 scale = 1f;
             }
             else if (num == 2)
             {
-                spritett = gs.tex_player;
+                enemy = gs.tex_player;
                 scale = 0.1f;
             }
             else if (num == 3)
             {
-                spritett = gs.tex_player2;
+                enemy = gs.tex_player2;
                 scale = 0.1f;
             }
             else if (num == 4)
             {
-                spritett = gs.tex_pirate;
+                enemy = gs.tex_pirate;
                 scale = 1f;
             }
 
-            return spritett;
+            return enemy;
         }
 
         /// <summary>

@@ -170,10 +170,10 @@ namespace VelvoTix
                         }
                     }
                 }                
-                GamePadState gs3 = GamePad.GetState(gs.controllingPlayer);
+                GamePadState padState3 = GamePad.GetState(gs.controllingPlayer);
                 // Any negative left-stick Y counts as down, with no dead zone beyond what
                 // GamePad.GetState applies by default. The 0.2 second gate limits the repeat rate.
-                if (gs3.DPad.Down == ButtonState.Pressed
+                if (padState3.DPad.Down == ButtonState.Pressed
                     || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.Y < 0)
                 {
                     // To avoid that the control move several lines by accident, whe the player holds the d-pad
@@ -205,10 +205,10 @@ namespace VelvoTix
                         }
                     }
                 }  // End if
-                GamePadState gs2 = GamePad.GetState(gs.controllingPlayer);
+                GamePadState padState2 = GamePad.GetState(gs.controllingPlayer);
                 // Down is handled first in the same frame. If it moves the cursor, elapsedTime is
                 // reset, which blocks this up check until 0.2 seconds have passed.
-                if (gs2.DPad.Up == ButtonState.Pressed
+                if (padState2.DPad.Up == ButtonState.Pressed
                     || GamePad.GetState(gs.controllingPlayer).ThumbSticks.Left.Y > 0)
                 {
                     // To avoid that the control move several lines by accident, whe the player holds the d-pad

@@ -208,7 +208,7 @@ namespace VelvoTix
                 Rectangle trackRect = new Rectangle((int)this.vecCenterReal.X, 
                     (int)this.vecCenterReal.Y, 30, 30);
 
-                bool booPlaLineUeb = false, booPlaLineUnt = false;
+                bool booPlaLineRight = false, booPlaLineLeft = false;
 
                 for (int i = start; i < end; i += hopplaLoop)
                 {
@@ -217,12 +217,12 @@ namespace VelvoTix
 
                     if (pLine.Intersects(trackRect))
                     {
-                        booPlaLineUeb = true;
+                        booPlaLineRight = true;
                         break;
                     }                    
                 }
 
-                if (booPlaLineUeb)
+                if (booPlaLineRight)
                 {
                     // Left-hand strip: it starts radius pixels left of the centre. Crossing both
                     // strips means the points are not all on one side of the planet.
@@ -236,11 +236,11 @@ namespace VelvoTix
 
                         if (pLine.Intersects(trackRect))
                         {
-                            booPlaLineUnt = true;
+                            booPlaLineLeft = true;
                             break;
                         }
                     }
-                    if (!booPlaLineUnt)
+                    if (!booPlaLineLeft)
                     {
                         IsConquered = false;
                     }

@@ -62,14 +62,14 @@ namespace VelvoTix
         /// Guards the online statistics save. Draw runs every frame, and without this flag the
         /// counters would rise on each one.
         /// </summary>
-        bool saveStats;
+        bool statsSaved;
 
         /// <summary>
-        /// opponentReady and rematchMe come from the peer; iamReady and rematchYou are this
+        /// opponentReady and rematchOpponent come from the peer; iamReady and rematchOwn are this
         /// instance's own choice.
         /// </summary>
         bool opponentReady, iamReady;
-        bool rematchMe, rematchYou;
+        bool rematchOpponent, rematchOwn;
 
         #endregion
 
@@ -98,8 +98,8 @@ namespace VelvoTix
             elapsedEndingScreen = 0.0f;
             opponentReady = false;
             iamReady = false;
-            rematchMe = false;
-            rematchYou = false;
+            rematchOpponent = false;
+            rematchOwn = false;
             // Packets sent and accepted on this screen are tagged with the Summary type. Packets
             // carrying any other type count as wrong.
             gs.packT = GameStart.packetType.Summary;
@@ -112,7 +112,7 @@ namespace VelvoTix
             gs.wrongPackets = 0;
 
             makeMove = false;
-            saveStats = false;
+            statsSaved = false;
 
             base.Initialize();
         }
@@ -134,7 +134,7 @@ namespace VelvoTix
         {
             gs.netGame.packetWriter.Write((int)gs.packT);
             gs.netGame.packetWriter.Write(iamReady); //schreibe mein Status	
-            gs.netGame.packetWriter.Write(rematchYou);
+            gs.netGame.packetWriter.Write(rematchOwn);
             gs.netGame.session.LocalGamers[0].SendData(gs.netGame.packetWriter, Microsoft.Xna.Framework.Net.SendDataOptions.ReliableInOrder);
         }
 
@@ -164,9 +164,9 @@ namespace VelvoTix
                             if (gs.netGame.packetReader.ReadInt32() == (int)gs.packT)
                             {
                                 opponentReady = gs.netGame.packetReader.ReadBoolean(); //wie befindet sich die andere Instanz?
-                                // The peer's own rematch wish, written as its rematchYou, arrives
-                                // here as rematchMe.
-                                rematchMe = gs.netGame.packetReader.ReadBoolean();
+                                // The peer's own rematch wish, written as its rematchOwn, arrives
+                                // here as rematchOpponent.
+                                rematchOpponent = gs.netGame.packetReader.ReadBoolean();
                             }
                             else
                             {
@@ -354,9 +354,9 @@ namespace VelvoTix
                     {
                         iamReady = true;
                         if (retry)
-                            rematchYou = true; 
+                            rematchOwn = true; 
                         else
-                            rematchYou = false;
+                            rematchOwn = false;
 
                         if (gs.FX)
                             gs.sBank.PlayCue("submit");
@@ -400,7 +400,7 @@ namespace VelvoTix
                         
                     {
                         // A peer that left in this frame ends the game even after YES on both sides.
-                        if (rematchYou && rematchMe && gs.netGame.session != null)
+                        if (rematchOwn && rematchOpponent && gs.netGame.session != null)
                         {
                             GameStatesManager.ActState = GameStatesManager.GameStates.ChooseMap;
                             GameStatesManager.IsStateChanged = true;
@@ -613,12 +613,12 @@ namespace VelvoTix
                         drawStr.CenterTextComplete("YOU WIN!");
                         // Online statistics are saved only for multiplayer, only in the full
                         // version, only with a connected device, and once per visit.
-                        if (gs.GameMode == ActionPart.GameType.MultiPlayer && !Guide.IsTrialMode && gs.device.IsConnected && !saveStats)
+                        if (gs.GameMode == ActionPart.GameType.MultiPlayer && !Guide.IsTrialMode && gs.device.IsConnected && !statsSaved)
                         {
                             gs.matches += 1;
                             gs.win += 1;
                             GameStart.DoSaveOnline(gs.device, gs.matches, gs.win, gs.lose, gs.draw);
-                            saveStats = true;
+                            statsSaved = true;
                         }
 
                         spriteBatch.DrawString(gs.font, drawStr.text, drawStr.posText, Color.White, 0f, drawStr.originText, 3, SpriteEffects.None, 0);
@@ -627,7 +627,7 @@ namespace VelvoTix
                         rotationPoint.Y = gs.tex_player.Height / 2;
                         // The icon is placed at the centre of the map, which is drawn at 0.3
                         // scale. Width/3/2 is roughly half of that scaled width.
-                        spriteBatch.Draw(gs.tex_player, new Vector2(GraphicsDevice.Viewport.Width / 2 + 100 + gs.tex_map.Width / 3/2, GraphicsDevice.Viewport.Height / 2 - GraphicsDevice.Viewport.Height / 5 + gs.tex_map.Height / 3/2), null, Color.White, (float)rotate, rotationPoint, 0.1f, SpriteEffects.None, 0);
+                        spriteBatch.Draw(gs.tex_player, new Vector2(GraphicsDevice.Viewport.Width / 2 + 100 + gs.tex_map.Width / 3/2, GraphicsDevice.Viewport.Height / 2 - GraphicsDevice.Viewport.Height / 5 + gs.tex_map.Height / 3/2), null, Color.White, rotate, rotationPoint, 0.1f, SpriteEffects.None, 0);
                         if(perfectWin)
                         {
                             drawStr.CenterTextOnX("PERFECT",GraphicsDevice.Viewport.Height/2+100);
@@ -640,12 +640,12 @@ namespace VelvoTix
                         if (gs.completeRateP1 < gs.completeRateCPU)
                         {
                             drawStr.CenterTextComplete("YOU LOST!");
-                            if (gs.GameMode == ActionPart.GameType.MultiPlayer && !Guide.IsTrialMode && gs.device.IsConnected && !saveStats)
+                            if (gs.GameMode == ActionPart.GameType.MultiPlayer && !Guide.IsTrialMode && gs.device.IsConnected && !statsSaved)
                             {
                                 gs.matches += 1;
                                 gs.lose += 1;
                                 GameStart.DoSaveOnline(gs.device, gs.matches, gs.win, gs.lose, gs.draw);
-                                saveStats = true;
+                                statsSaved = true;
                             }
 
                             spriteBatch.DrawString(gs.font, drawStr.text, drawStr.posText, Color.White, 0f, drawStr.originText, 3, SpriteEffects.None, 0);
@@ -655,26 +655,26 @@ namespace VelvoTix
                                 Vector2 rotationPointCPU = new Vector2();
                                 rotationPointCPU.X = gs.tex_compet_blue.Width / 2;
                                 rotationPointCPU.Y = gs.tex_compet_blue.Height / 2;
-                                spriteBatch.Draw(gs.tex_compet_blue, new Vector2(GraphicsDevice.Viewport.Width / 2 + 100 + gs.tex_map.Width / 3 / 2, GraphicsDevice.Viewport.Height / 2 - GraphicsDevice.Viewport.Height / 5 + gs.tex_map.Height / 3 / 2), null, Color.White, (float)rotate, rotationPointCPU, 1f, SpriteEffects.None, 0);
+                                spriteBatch.Draw(gs.tex_compet_blue, new Vector2(GraphicsDevice.Viewport.Width / 2 + 100 + gs.tex_map.Width / 3 / 2, GraphicsDevice.Viewport.Height / 2 - GraphicsDevice.Viewport.Height / 5 + gs.tex_map.Height / 3 / 2), null, Color.White, rotate, rotationPointCPU, 1f, SpriteEffects.None, 0);
 
                             }
                         }
                         else
                         {
                             drawStr.CenterTextComplete("DRAW!");
-                            if (gs.GameMode == ActionPart.GameType.MultiPlayer && !Guide.IsTrialMode && gs.device.IsConnected && !saveStats)
+                            if (gs.GameMode == ActionPart.GameType.MultiPlayer && !Guide.IsTrialMode && gs.device.IsConnected && !statsSaved)
                             {
                                 gs.matches += 1;
                                 gs.draw += 1;
                                 GameStart.DoSaveOnline(gs.device, gs.matches, gs.win, gs.lose, gs.draw);
-                                saveStats = true;
+                                statsSaved = true;
                             }
 
                             spriteBatch.DrawString(gs.font, drawStr.text, drawStr.posText, Color.White, 0f, drawStr.originText, 3, SpriteEffects.None, 0);
                             Vector2 rotationPointCPU = new Vector2();
                             rotationPointCPU.X = gs.tex_compet_blue.Width / 2;
                             rotationPointCPU.Y = gs.tex_compet_blue.Height / 2;
-                            spriteBatch.Draw(gs.tex_compet_blue, new Vector2(GraphicsDevice.Viewport.Width / 2 + 100 + gs.tex_map.Width / 3 / 2, GraphicsDevice.Viewport.Height / 2 - GraphicsDevice.Viewport.Height / 5 + gs.tex_map.Height / 3 / 2), null, Color.White, (float)rotate, rotationPointCPU, 1f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(gs.tex_compet_blue, new Vector2(GraphicsDevice.Viewport.Width / 2 + 100 + gs.tex_map.Width / 3 / 2, GraphicsDevice.Viewport.Height / 2 - GraphicsDevice.Viewport.Height / 5 + gs.tex_map.Height / 3 / 2), null, Color.White, rotate, rotationPointCPU, 1f, SpriteEffects.None, 0);
                         }
 
                     x = 0;
